@@ -1,0 +1,12 @@
+public class GameData_Credit {
+	public string Title
+	{
+		get;
+		private set;
+	}
+	public string Staff
+	{
+		get;
+		private set;
+	}	
+}

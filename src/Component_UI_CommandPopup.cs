@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Pelsavan.Button;
 using Pelsavan.Table;
 using GameEnum;
 
@@ -222,7 +221,7 @@ public class Component_UI_CommandPopup : MonoBehaviour {
 					Data_Member mem = school.NotMemberList[i];
 					TableData_Member _studentData = TableManager.GetGameData (mem.Id) as TableData_Member;
 					if (_studentData != null) {
-						bool canAdd = (manager.CurMap.School.Sex == SchoolSex.BOTH || _studentData.Sex == manager.CurMap.School.Sex) && 
+						bool canAdd = (manager.CurMap.School.Sex == TableEnum.SexType.Both || _studentData.Sex == manager.CurMap.School.Sex) && 
 							GameCalculator.CanAddMember(mem, manager.CurMap.School);
 						hrList[i].UpdateInfo(_type, mem, canAdd);
 						memNum = memNum + 1;

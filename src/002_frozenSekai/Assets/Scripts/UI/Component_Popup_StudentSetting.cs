@@ -200,7 +200,7 @@ public class Component_Popup_StudentSetting : MonoBehaviour
         power = Mathf.RoundToInt(PowerSlider.value * 100);
         wis = Mathf.RoundToInt(WisdomSlider.value * 100);
         charm = Mathf.RoundToInt(CharmSlider.value * 100);
-        TableEnum.SexType tSex = (sex == 0 ? TableEnum.SexType.FEMALE : TableEnum.SexType.MALE);
+        TableEnum.SexType tSex = (sex == 0 ? TableEnum.SexType.Female : TableEnum.SexType.Male);
         manager.OnChangeStudentInfo(NameLabel.text, power, wis, charm, tSex, (TableEnum.MemberType)type);
     }
 

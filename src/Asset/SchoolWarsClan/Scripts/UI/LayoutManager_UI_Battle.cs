@@ -2543,7 +2543,7 @@ public class LayoutManager_UI_Battle : MonoBehaviour
         Data_Member member = list[0] as Data_Member;
         GameEnum.PositionType pos = (GameEnum.PositionType)(int)list[1];
 
-        if (pos == GameEnum.PositionType.NONE)
+        if (pos == GameEnum.PositionType.None)
         {
             if (CurMap.CheckMana(GameEnum.CommandType.DISMISS))
             {

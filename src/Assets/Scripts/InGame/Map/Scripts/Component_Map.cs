@@ -558,7 +558,7 @@ public class Component_Map : MonoBehaviour
             return;
         }
 
-        if (School.Sex != GameEnum.MemberSex.Mix)
+        if (School.Sex != TableEnum.SexType.Both)
         {
             if (School.Sex != _data.Sex)
             {
@@ -675,7 +675,7 @@ public class Component_Map : MonoBehaviour
 
 
 
-    public void ShowBattleMark(string spriteName, bool isEnemy)
+    public void ShowBattleMark(string spriteName, bool isEnemy = false)
     {
         MarkSprite.spriteName = spriteName;
 

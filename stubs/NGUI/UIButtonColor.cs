@@ -1,0 +1,13 @@
+// Stands in for NGUI's UIButtonColor: only the button states (no colours are drawn).
+using UnityEngine;
+
+public class UIButtonColor : MonoBehaviour
+{
+    public enum State
+    {
+        Normal,
+        Hover,
+        Pressed,
+        Disabled,
+    }
+}

@@ -27,7 +27,7 @@ public static class Player
 	const int FramesAfterCommand = 5;
 
 	public const string Help =
-		"commands: click <path> <Method> [arg] | set <path> <value> | wait <seconds> | back | focus <true|false> | screen | quit";
+		"commands: click <path> <Method> [arg] | set <path> <value> | wait <seconds> | back | focus <true|false> | screen [path] | quit";
 
 	/// <summary>
 	/// Registers the scenes and loads the first one.
@@ -89,7 +89,7 @@ public static class Player
 					PlayerLoop.Focus(bool.Parse(rest));
 					break;
 				case "screen":
-					Screen();
+					Screen(rest);
 					return true;
 				case "quit":
 					return false;
@@ -244,16 +244,17 @@ public static class Player
 		}
 	}
 
-	// every active label with a text, as "path: text"
-	static void Screen()
+	// every active label with a text, as "path: text" (those under a path only, when one is given)
+	static void Screen(string under)
 	{
 		foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
 		{
 			foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
 			{
-				if (!string.IsNullOrEmpty(label.text) && Shown(label.transform))
+				string path = PathOf(label.transform);
+				if (!string.IsNullOrEmpty(label.text) && Shown(label.transform) && path.StartsWith(under))
 				{
-					Console.WriteLine(PathOf(label.transform) + ": " + label.text.Replace("\n", " | "));
+					Console.WriteLine(path + ": " + label.text.Replace("\n", " | "));
 				}
 			}
 		}

@@ -62,7 +62,7 @@ public class LayoutManager_UI_Loading : MonoBehaviour
 			Component_UI_Item_SaveSlot slot = popup.GetComponent<Component_UI_Item_SaveSlot>();
 			
 			if(slot != null)
-				slot.Init(i, OnSelect, OnDelete);
+				slot.Init(i, OnSelect, OnDelete, true);
 		}
 		
 		SaveSlotGrid.Reposition();

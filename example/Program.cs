@@ -119,15 +119,9 @@ public static class Player
 			Console.WriteLine("usage: click <path> <Method> [arg]");
 			return;
 		}
-		GameObject go = Find(words[0]);
+		GameObject go = Touchable(words[0]);
 		if (go == null)
 		{
-			Console.WriteLine("no object at " + words[0]);
-			return;
-		}
-		if (!go.activeInHierarchy)
-		{
-			Console.WriteLine(words[0] + " is not active: it can't be touched");
 			return;
 		}
 		Collider collider = go.GetComponent<Collider>();
@@ -156,6 +150,22 @@ public static class Player
 			return;
 		}
 		Console.WriteLine("no " + method + " on " + words[0]);
+	}
+
+	// the object at a path, when it is there and active (an inactive object can't be touched)
+	static GameObject Touchable(string path)
+	{
+		GameObject go = Find(path);
+		if (go == null)
+		{
+			Console.WriteLine("no object at " + path);
+		}
+		else if (!go.activeInHierarchy)
+		{
+			Console.WriteLine(path + " is not active: it can't be touched");
+			return null;
+		}
+		return go;
 	}
 
 	static MethodInfo FindMethod(GameObject go, string name)
@@ -211,16 +221,10 @@ public static class Player
 	static void Set(string rest)
 	{
 		string[] words = rest.Split(new char[] { ' ' }, 2);
-		GameObject go = Find(words[0]);
+		GameObject go = Touchable(words[0]);
 		string value = words.Length > 1 ? words[1] : string.Empty;
 		if (go == null)
 		{
-			Console.WriteLine("no object at " + words[0]);
-			return;
-		}
-		if (!go.activeInHierarchy)
-		{
-			Console.WriteLine(words[0] + " is not active: it can't be touched");
 			return;
 		}
 		UIInput input = go.GetComponent<UIInput>();

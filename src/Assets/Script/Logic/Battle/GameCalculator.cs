@@ -286,35 +286,26 @@ public static class GameCalculator
     /// </summary>
     public static int GetPowerExp(Data_Force school)
     {
-        ConfigData_Balance balance = TableManager.GetConfigBalance();
-        int result = balance.AddPowerByExp + school.AddedPowerExp;
-        if (school.Haksub != null)
-        {
-            result += result * balance.PosEffect_04 / 100;
-        }
-        return result;
+        return GetExp(school, TableManager.GetConfigBalance().AddPowerByExp + school.AddedPowerExp);
     }
 
     public static int GetWisdomExp(Data_Force school)
     {
-        ConfigData_Balance balance = TableManager.GetConfigBalance();
-        int result = balance.AddWisByExp + school.AddedWisdomExp;
-        if (school.Haksub != null)
-        {
-            result += result * balance.PosEffect_04 / 100;
-        }
-        return result;
+        return GetExp(school, TableManager.GetConfigBalance().AddWisByExp + school.AddedWisdomExp);
     }
 
     public static int GetCharmExp(Data_Force school)
     {
-        ConfigData_Balance balance = TableManager.GetConfigBalance();
-        int result = balance.AddCharmByExp + school.AddedCharmExp;
+        return GetExp(school, TableManager.GetConfigBalance().AddCharmByExp + school.AddedCharmExp);
+    }
+
+    private static int GetExp(Data_Force school, int exp)
+    {
         if (school.Haksub != null)
         {
-            result += result * balance.PosEffect_04 / 100;
+            exp += exp * TableManager.GetConfigBalance().PosEffect_04 / 100;
         }
-        return result;
+        return exp;
     }
 
     /// <summary>
@@ -322,57 +313,36 @@ public static class GameCalculator
     /// </summary>
     public static int GetMemTypeEffect_AddedAtk(Data_Member member)
     {
-        if (member == null)
-        {
-            return 0;
-        }
         ConfigData_Balance balance = TableManager.GetConfigBalance();
-        switch (member.Type)
-        {
-            case TableEnum.MemberType.Power:
-                return balance.TypeEffect_01;
-            case TableEnum.MemberType.Wisdom:
-                return balance.TypeEffect_02;
-            case TableEnum.MemberType.Charm:
-                return balance.TypeEffect_03;
-        }
-        return 0;
+        return GetMemTypeEffect(member, balance.TypeEffect_01, balance.TypeEffect_02, balance.TypeEffect_03);
     }
 
     public static int GetMemTypeEffect_AddedDef(Data_Member member)
     {
-        if (member == null)
-        {
-            return 0;
-        }
         ConfigData_Balance balance = TableManager.GetConfigBalance();
-        switch (member.Type)
-        {
-            case TableEnum.MemberType.Power:
-                return balance.TypeEffect_04;
-            case TableEnum.MemberType.Wisdom:
-                return balance.TypeEffect_05;
-            case TableEnum.MemberType.Charm:
-                return balance.TypeEffect_06;
-        }
-        return 0;
+        return GetMemTypeEffect(member, balance.TypeEffect_04, balance.TypeEffect_05, balance.TypeEffect_06);
     }
 
     public static int GetMemTypeEffect_Exp(Data_Member member)
+    {
+        ConfigData_Balance balance = TableManager.GetConfigBalance();
+        return GetMemTypeEffect(member, balance.TypeEffect_07, balance.TypeEffect_08, balance.TypeEffect_09);
+    }
+
+    private static int GetMemTypeEffect(Data_Member member, int power, int wisdom, int charm)
     {
         if (member == null)
         {
             return 0;
         }
-        ConfigData_Balance balance = TableManager.GetConfigBalance();
         switch (member.Type)
         {
             case TableEnum.MemberType.Power:
-                return balance.TypeEffect_07;
+                return power;
             case TableEnum.MemberType.Wisdom:
-                return balance.TypeEffect_08;
+                return wisdom;
             case TableEnum.MemberType.Charm:
-                return balance.TypeEffect_09;
+                return charm;
         }
         return 0;
     }
@@ -402,9 +372,7 @@ public static class GameCalculator
     /// </summary>
     public static int GetReducingProtest(Data_Force school, int gold)
     {
-        ConfigData_Balance balance = TableManager.GetConfigBalance();
-        int goldPerPoint = balance.ProtestPerGold_01 * 100 / (100 + (school.Bongsa != null ? balance.PosEffect_06 : 0));
-        return gold / Mathf.Max(1, goldPerPoint);
+        return gold / GetSupportGoldPerPoint(school);
     }
 
     /// <summary>
@@ -412,9 +380,14 @@ public static class GameCalculator
     /// </summary>
     public static int GetLoyaltyToGold(Data_Force school, int points)
     {
+        return points * GetSupportGoldPerPoint(school);
+    }
+
+    // 시위 1포인트를 줄이는 기부 금액 - 봉사부장이 있으면 충성 상승율만큼 감소
+    private static int GetSupportGoldPerPoint(Data_Force school)
+    {
         ConfigData_Balance balance = TableManager.GetConfigBalance();
-        int goldPerPoint = balance.ProtestPerGold_01 * 100 / (100 + (school.Bongsa != null ? balance.PosEffect_06 : 0));
-        return points * Mathf.Max(1, goldPerPoint);
+        return Mathf.Max(1, balance.ProtestPerGold_01 * 100 / (100 + (school.Bongsa != null ? balance.PosEffect_06 : 0)));
     }
 
     /// <summary>

@@ -51,7 +51,6 @@ public class Component_Popup_Common : MonoBehaviour
     private void SetButton(GameObject root, UILabel label, bool isShow, string text)
     {
         label.text = text;
-        label.gameObject.SetActive(isShow);
         root.SetActive(isShow);
     }
 

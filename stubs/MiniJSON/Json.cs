@@ -1,7 +1,7 @@
 // Replacement for MiniJSON (the small JSON reader/writer the game shipped), handing on to System.Text.Json.
 // Reads objects as Dictionary<string, object>, arrays as List<object>, whole numbers as long, other
-// numbers as double, and strings, bools and null as themselves; bad JSON gives null.
-using System;
+// numbers as double, and strings, bools and null as themselves; bad JSON gives null. Writes what
+// the saves hold (dictionaries, lists, strings, bools, ints and null); anything else as its text.
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -91,18 +91,8 @@ namespace MiniJSON
                     Write(w, item);
                 w.WriteEndArray();
             }
-            else if (value is Enum)
-                w.WriteNumberValue(Convert.ToInt64(value));
-            else if (value is float)
-                w.WriteNumberValue((float)value);
-            else if (value is double)
-                w.WriteNumberValue((double)value);
-            else if (value is decimal)
-                w.WriteNumberValue((decimal)value);
-            else if (value is ulong)
-                w.WriteNumberValue((ulong)value);
-            else if (value is sbyte || value is byte || value is short || value is ushort || value is int || value is uint || value is long)
-                w.WriteNumberValue(Convert.ToInt64(value));
+            else if (value is int)
+                w.WriteNumberValue((int)value);
             else
                 w.WriteStringValue(value.ToString());
         }

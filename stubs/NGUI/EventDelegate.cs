@@ -14,15 +14,10 @@ public class EventDelegate
         mCallback = call;
     }
 
-    public void Execute()
-    {
-        if (mCallback != null) mCallback();
-    }
-
     public static void Execute(List<EventDelegate> list)
     {
         if (list == null) return;
         for (int i = 0; i < list.Count; ++i)
-            if (list[i] != null) list[i].Execute();
+            if (list[i] != null && list[i].mCallback != null) list[i].mCallback();
     }
 }

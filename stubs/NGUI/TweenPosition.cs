@@ -28,7 +28,7 @@ public class TweenPosition : MonoBehaviour
     {
         elapsed += Time.deltaTime;
         float factor = duration > 0f ? Mathf.Clamp(elapsed / duration, 0f, 1f) : 1f;
-        transform.localPosition = new Vector3(from.x + (to.x - from.x) * factor, from.y + (to.y - from.y) * factor, from.z + (to.z - from.z) * factor);
+        transform.localPosition = from + (to - from) * factor;
         if (factor < 1f) return;
 
         enabled = false;

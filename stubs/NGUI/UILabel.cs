@@ -5,15 +5,16 @@ using UnityEngine;
 public class UILabel : UIWidget
 {
     const int LineHeight = 20;
+    const int EmptyHeight = 100; // an empty label keeps the default widget size
 
     public string text = string.Empty;
 
     // Kept for the code that sets it; nothing is laid out.
     public NGUIText.Alignment alignment = NGUIText.Alignment.Automatic;
 
-    public override int height
+    public int height
     {
-        get { return string.IsNullOrEmpty(text) ? mHeight : text.Split('\n').Length * LineHeight; }
+        get { return string.IsNullOrEmpty(text) ? EmptyHeight : text.Split('\n').Length * LineHeight; }
     }
 
     // No layout to hit-test: the link is the first [url=...] of the text.

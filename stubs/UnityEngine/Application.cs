@@ -19,13 +19,11 @@ namespace UnityEngine
 	public enum NetworkReachability
 	{
 		NotReachable = 0,
-		ReachableViaCarrierDataNetwork = 1,
 		ReachableViaLocalAreaNetwork = 2
 	}
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27
 	}
 
@@ -123,11 +121,6 @@ namespace UnityEngine
 		public static float deltaTime
 		{
 			get { return s_DeltaTime; }
-		}
-
-		public static float time
-		{
-			get { return (float)s_Time; }
 		}
 	}
 }

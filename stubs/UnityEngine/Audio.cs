@@ -33,8 +33,6 @@ namespace UnityEngine
 		AudioClip m_Clip;
 		float m_Volume = 1f;
 		bool m_Loop;
-		[NonSerialized] bool m_Playing;
-		[NonSerialized] double m_PlayingUntil;
 
 		public AudioClip clip
 		{
@@ -54,23 +52,15 @@ namespace UnityEngine
 			set { m_Loop = value; }
 		}
 
-		// a looped clip plays until Stop; another one for its length in simulated time
-		public bool isPlaying
-		{
-			get { return m_Playing && (m_Loop || Time.s_Time < m_PlayingUntil); }
-		}
-
 		public void Play()
 		{
 			if (m_Clip == null) return;
-			m_Playing = true;
-			m_PlayingUntil = Time.s_Time + m_Clip.length;
 			Print(m_Loop ? "[BGM] " : "[Sound] ", m_Clip, m_Volume);
 		}
 
+		// nothing plays, so there is nothing to stop
 		public void Stop()
 		{
-			m_Playing = false;
 		}
 
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)

@@ -3,7 +3,6 @@
 // instead of the native player; messages (Awake, Start, Update ...) are found by reflection.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -33,34 +32,23 @@ namespace UnityEngine
 			return m_GameObject.GetComponent<T>();
 		}
 
-		public T GetComponentInChildren<T>(bool includeInactive = false)
+		// the first found on the object or its active children, depth first
+		public T GetComponentInChildren<T>()
 		{
-			return m_GameObject.GetComponentInChildren<T>(includeInactive);
+			if (!m_GameObject.activeInHierarchy) return default(T);
+			T found = GetComponent<T>();
+			if (found != null) return found;
+			foreach (Transform child in transform.m_Children)
+			{
+				found = child.GetComponentInChildren<T>();
+				if (found != null) return found;
+			}
+			return default(T);
 		}
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		public T[] GetComponentsInChildren<T>()
 		{
-			return m_GameObject.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public void SendMessage(string methodName)
-		{
-			m_GameObject.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			m_GameObject.SendMessage(methodName, value);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			m_GameObject.SendMessage(methodName, options);
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			m_GameObject.SendMessage(methodName, value, options);
+			return m_GameObject.GetComponentsInChildren<T>();
 		}
 	}
 
@@ -71,14 +59,7 @@ namespace UnityEngine
 		public bool enabled
 		{
 			get { return m_Enabled; }
-			set
-			{
-				if (m_Enabled == value) return;
-				m_Enabled = value;
-				MonoBehaviour mb = this as MonoBehaviour;
-				if (mb != null && mb.m_Awoken && m_GameObject.IsLive)
-					PlayerLoop.SendEnabled(mb, value);
-			}
+			set { m_Enabled = value; }
 		}
 	}
 
@@ -86,7 +67,6 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal bool m_Awoken;
 		[NonSerialized] internal bool m_Started;
-		[NonSerialized] internal bool m_EnableSent;
 
 		public static void print(object message)
 		{
@@ -118,34 +98,23 @@ namespace UnityEngine
 			if (routine != null)
 				PlayerLoop.StopCoroutines(this, null, routine);
 		}
-
-		public void StopAllCoroutines()
-		{
-			PlayerLoop.StopCoroutines(this, null, null);
-		}
 	}
 
-	public class YieldInstruction
-	{
-	}
-
-	// what StartCoroutine returns; yielding it waits until that coroutine has finished
-	public sealed class Coroutine : YieldInstruction
+	// what StartCoroutine returns, to stop it by
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour m_Owner;
 		internal IEnumerator m_Routine;
-		internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal bool m_Done;
 		internal int m_WaitFrame;          // not resumed in the frame it yielded in
 		internal double m_ResumeAt;        // WaitForSeconds: simulated time to go on at
-		internal Coroutine m_WaitFor;      // yielded coroutine to wait for
 
 		internal Coroutine()
 		{
 		}
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float m_Seconds;
 

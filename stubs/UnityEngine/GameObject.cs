@@ -1,6 +1,6 @@
 // Stand-in for Unity's engine (UnityEngine.GameObject): a named node holding its components,
 // kept in PlayerLoop's list instead of a native scene. Becoming active wakes its behaviours
-// (Awake/OnEnable) at once; SendMessage calls the named method by reflection.
+// (Awake) at once; SendMessage calls the named method by reflection.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,10 +16,6 @@ namespace UnityEngine
 		[NonSerialized] internal bool m_IsAsset;
 		[NonSerialized] internal bool m_Building;
 		[NonSerialized] Transform m_Transform;
-
-		public GameObject() : this("New Game Object")
-		{
-		}
 
 		public GameObject(string name) : this(name, true)
 		{
@@ -123,19 +119,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T GetComponentInChildren<T>(bool includeInactive = false)
-		{
-			if (!includeInactive && !activeInHierarchy) return default(T);
-			T found = GetComponent<T>();
-			if (found != null) return found;
-			foreach (Transform child in m_Transform.m_Children)
-			{
-				found = child.m_GameObject.GetComponentInChildren<T>(includeInactive);
-				if (found != null) return found;
-			}
-			return default(T);
-		}
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			var list = new List<T>();
@@ -168,7 +151,7 @@ namespace UnityEngine
 		}
 
 		// calls the method, public or private, on every MonoBehaviour of an active object
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
 			if (activeInHierarchy && !m_Destroyed)

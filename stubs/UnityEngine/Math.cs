@@ -50,14 +50,12 @@ namespace UnityEngine
 		public float x;
 		public float y;
 		public float z;
-		public float w;
 
 		public Vector4(float x, float y, float z)
 		{
 			this.x = x;
 			this.y = y;
 			this.z = z;
-			w = 0f;
 		}
 
 		public static implicit operator Vector3(Vector4 v)
@@ -66,22 +64,10 @@ namespace UnityEngine
 		}
 	}
 
+	// nothing is rotated: a rotation is only kept and copied
 	public struct Quaternion
 	{
-		public float x;
-		public float y;
-		public float z;
-		public float w;
-
-		public Quaternion(float x, float y, float z, float w)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-			this.w = w;
-		}
-
-		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
+		public static Quaternion identity { get { return new Quaternion(); } }
 	}
 
 	public struct Color
@@ -114,7 +100,6 @@ namespace UnityEngine
 		public static int Abs(int value) { return Math.Abs(value); }
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Min(int a, int b) { return a < b ? a : b; }
-		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 
@@ -156,12 +141,6 @@ namespace UnityEngine
 		public static int Range(int min, int max)
 		{
 			return max <= min ? min : s_Random.Next(min, max);
-		}
-
-		// min and max inclusive
-		public static float Range(float min, float max)
-		{
-			return min + (float)s_Random.NextDouble() * (max - min);
 		}
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's engine (UnityEngine.Object): the base of every engine object.
-// Instead of native objects it keeps plain C# objects; Destroy marks them dead at the end of
-// the frame (PlayerLoop), and a dead object compares equal to null, as in Unity.
+// Instead of native objects it keeps plain C# objects; an object a scene load destroyed
+// (PlayerLoop) compares equal to null, as in Unity.
 // Instantiate clones a GameObject hierarchy in memory (see Clone below) instead of
 // deserialising a prefab.
 using System;
@@ -72,25 +72,18 @@ namespace UnityEngine
 			return (T)Clone(original, parent);
 		}
 
-		public static void Destroy(Object obj)
-		{
-			if (IsNull(obj)) return;
-			PlayerLoop.QueueDestroy(obj);
-		}
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;
-			if (go == null && target is Component) go = ((Component)target).gameObject;
 			if (go != null) go.m_DontDestroy = true;
 		}
 
 		// ---- Instantiate: copy the hierarchy, then point references into it at the copies ----
 
+		// a GameObject: the code instantiates nothing else
 		static Object Clone(Object original, Transform parent)
 		{
 			GameObject srcRoot = original as GameObject;
-			if (srcRoot == null && original is Component) srcRoot = ((Component)original).gameObject;
 			if (srcRoot == null)
 				throw new ArgumentException("Instantiate of " + original.GetType().Name + " is not supported by the stand-in.");
 
@@ -105,9 +98,7 @@ namespace UnityEngine
 			PlayerLoop.RegisterHierarchy(root);
 			if (root.IsLive)
 				PlayerLoop.Activate(root);
-			object result;
-			map.TryGetValue(original, out result);
-			return (Object)result;
+			return root;
 		}
 
 		static GameObject CloneObjects(GameObject src, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)
@@ -145,8 +136,9 @@ namespace UnityEngine
 		}
 
 		// Every instance field is copied except [NonSerialized] ones (the engine's own bookkeeping).
-		// Lists, arrays and [Serializable] classes get copies of their own, delegates aimed into the
+		// Lists and [Serializable] classes get copies of their own, delegates aimed into the
 		// hierarchy are aimed at the copies; other objects (dictionaries, game data) are shared.
+		// (No prefab holds an array when it is copied, so arrays are shared too.)
 		// (the flags read here are the attributes' marks, not the obsolete formatter)
 #pragma warning disable SYSLIB0050
 		static void CopyFields(object src, object dst, Dictionary<object, object> map)
@@ -182,15 +174,6 @@ namespace UnityEngine
 				return result;
 			}
 			Type type = v.GetType();
-			if (type.IsArray && type.GetArrayRank() == 1)
-			{
-				Array src = (Array)v;
-				Array copy = Array.CreateInstance(type.GetElementType(), src.Length);
-				map[v] = copy;
-				for (int i = 0; i < src.Length; i++)
-					copy.SetValue(CloneValue(src.GetValue(i), map), i);
-				return copy;
-			}
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			{
 				IList src = (IList)v;
@@ -211,11 +194,6 @@ namespace UnityEngine
 			return v;
 		}
 #pragma warning restore SYSLIB0050
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute
-	{
 	}
 
 	// AddComponent adds the required components first.

@@ -1,8 +1,8 @@
 // Stand-in for Unity's engine: the player loop. Not a Unity API: the example and the tests
 // call Step()/Run() to play simulated frames (1/30 s each, no real waiting) where the Unity
 // player would run real ones. It keeps every GameObject of the scene, wakes behaviours
-// (Awake/OnEnable), calls Start/Update/LateUpdate, resumes coroutines, destroys objects at the
-// end of the frame and performs a pending scene load.
+// (Awake), calls Start/Update/LateUpdate, resumes coroutines and performs a pending scene load
+// at the end of the frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,7 +17,6 @@ namespace UnityEngine
 
 		internal static readonly List<GameObject> s_Objects = new List<GameObject>();
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-		static readonly List<Object> s_DestroyQueue = new List<Object>();
 		static readonly Dictionary<(Type, string), MethodInfo> s_Messages = new Dictionary<(Type, string), MethodInfo>();
 		internal static string s_PendingScene;
 		internal static int s_Frame;
@@ -49,7 +48,6 @@ namespace UnityEngine
 				if (mb.m_Started && Runs(mb)) Message(mb, "LateUpdate");
 
 			Input.s_EscapeDown = false;
-			FlushDestroy();
 			if (s_PendingScene != null)
 			{
 				string scene = s_PendingScene;
@@ -95,7 +93,6 @@ namespace UnityEngine
 					if (go.transform.m_Parent == null) DestroyNow(go);
 			s_Objects.Clear();
 			s_Coroutines.Clear();
-			s_DestroyQueue.Clear();
 			s_PendingScene = null;
 			s_Frame = 0;
 			Time.s_Time = 0;
@@ -140,16 +137,14 @@ namespace UnityEngine
 			return !mb.m_Destroyed && mb.enabled && mb.m_GameObject.IsLive;
 		}
 
-		// the object became active in the scene: Awake (first time) and OnEnable, parents first
+		// the object became active in the scene: Awake (first time), parents first
 		internal static void Activate(GameObject go)
 		{
 			if (!go.IsLive) return;
 			foreach (Component c in go.m_Components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb == null || mb.m_Destroyed || !go.IsLive) continue;
-				if (!mb.m_Awoken) Wake(mb);
-				else if (mb.enabled && !mb.m_EnableSent) SendEnabled(mb, true);
+				if (mb != null && !mb.m_Awoken && !mb.m_Destroyed && go.IsLive) Wake(mb);
 			}
 			foreach (Transform child in go.transform.m_Children.ToArray())
 				Activate(child.m_GameObject);
@@ -159,91 +154,29 @@ namespace UnityEngine
 		{
 			mb.m_Awoken = true;
 			Message(mb, "Awake");
-			if (mb.enabled && !mb.m_Destroyed && mb.m_GameObject.IsLive && !mb.m_EnableSent)
-				SendEnabled(mb, true);
 		}
 
-		// the object left the active scene: OnDisable, and its coroutines stop
+		// the object left the active scene: its coroutines stop
 		internal static void Deactivate(GameObject go)
 		{
-			foreach (Component c in go.m_Components.ToArray())
+			foreach (Component c in go.m_Components)
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb == null) continue;
-				if (mb.m_EnableSent) SendEnabled(mb, false);
-				StopCoroutines(mb, null, null);
+				if (mb != null) StopCoroutines(mb, null, null);
 			}
-			foreach (Transform child in go.transform.m_Children.ToArray())
+			foreach (Transform child in go.transform.m_Children)
 				if (child.m_GameObject.m_ActiveSelf) Deactivate(child.m_GameObject);
 		}
 
-		internal static void SendEnabled(MonoBehaviour mb, bool enabled)
+		// a scene load or Reset: the object and its children are gone
+		internal static void DestroyNow(GameObject go)
 		{
-			if (mb.m_EnableSent == enabled) return;
-			mb.m_EnableSent = enabled;
-			Message(mb, enabled ? "OnEnable" : "OnDisable");
-		}
-
-		internal static void QueueDestroy(Object obj)
-		{
-			if (!s_DestroyQueue.Contains(obj)) s_DestroyQueue.Add(obj);
-		}
-
-		static void FlushDestroy()
-		{
-			while (s_DestroyQueue.Count > 0)
-			{
-				Object[] queue = s_DestroyQueue.ToArray();
-				s_DestroyQueue.Clear();
-				foreach (Object obj in queue) DestroyNow(obj);
-			}
-		}
-
-		internal static void DestroyNow(Object obj)
-		{
-			if (obj.m_Destroyed) return;
-			GameObject go = obj as GameObject;
-			if (go != null)
-			{
-				if (go.IsLive) Deactivate(go);
-				SendDestroy(go);
-				Transform parent = go.transform.m_Parent;
-				if (parent != null) parent.m_Children.Remove(go.transform);
-				go.transform.m_Parent = null;
-				MarkDestroyed(go);
-				return;
-			}
-			Component c = obj as Component;
-			if (c is Transform)
-			{
-				Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-				return;
-			}
-			if (c != null)
-			{
-				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null)
-				{
-					if (mb.m_EnableSent) SendEnabled(mb, false);
-					StopCoroutines(mb, null, null);
-					if (mb.m_Awoken) Message(mb, "OnDestroy");
-				}
-				c.m_GameObject.m_Components.Remove(c);
-			}
-			obj.m_Destroyed = true;
-		}
-
-		static void SendDestroy(GameObject go)
-		{
-			foreach (Component c in go.m_Components.ToArray())
-			{
-				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb == null) continue;
-				StopCoroutines(mb, null, null);
-				if (mb.m_Awoken) Message(mb, "OnDestroy");
-			}
-			foreach (Transform child in go.transform.m_Children.ToArray())
-				SendDestroy(child.m_GameObject);
+			if (go.m_Destroyed) return;
+			if (go.IsLive) Deactivate(go);
+			Transform parent = go.transform.m_Parent;
+			if (parent != null) parent.m_Children.Remove(go.transform);
+			go.transform.m_Parent = null;
+			MarkDestroyed(go);
 		}
 
 		static void MarkDestroyed(GameObject go)
@@ -299,7 +232,6 @@ namespace UnityEngine
 			var co = new Coroutine();
 			co.m_Owner = owner;
 			co.m_Routine = routine;
-			co.m_Stack.Push(routine);
 			s_Coroutines.Add(co);
 			Advance(co);
 			return co;
@@ -328,64 +260,37 @@ namespace UnityEngine
 					continue;
 				}
 				if (co.m_WaitFrame >= s_Frame) continue;
-				if (co.m_WaitFor != null && !co.m_WaitFor.m_Done) continue;
 				if (Time.s_Time + 1e-6 < co.m_ResumeAt) continue;
 				Advance(co);
 			}
 			s_Coroutines.RemoveAll(c => c.m_Done);
 		}
 
-		// a coroutine that waits for this one goes on at once
-		static void Finish(Coroutine co)
-		{
-			co.m_Done = true;
-			foreach (Coroutine waiting in s_Coroutines.ToArray())
-				if (waiting.m_WaitFor == co && !waiting.m_Done)
-				{
-					waiting.m_WaitFor = null;
-					if (waiting.m_Owner.m_GameObject.IsLive) Advance(waiting);
-				}
-		}
-
-		// runs the coroutine to its next yield; a yielded IEnumerator runs nested in it
+		// runs the coroutine to its next yield: null waits a frame, WaitForSeconds that much simulated time
 		static void Advance(Coroutine co)
 		{
-			while (!co.m_Done)
+			bool moved;
+			try
 			{
-				IEnumerator top = co.m_Stack.Peek();
-				bool moved;
-				try
-				{
-					moved = top.MoveNext();
-				}
-				catch (Exception e)
-				{
-					Debug.LogException(e);
-					co.m_Done = true;
-					break;
-				}
-				if (co.m_Done) break;
-				if (!moved)
-				{
-					co.m_Stack.Pop();
-					if (co.m_Stack.Count == 0) Finish(co);
-					continue;
-				}
-				object yielded = top.Current;
-				if (yielded is IEnumerator)
-				{
-					co.m_Stack.Push((IEnumerator)yielded);
-					continue;
-				}
-				co.m_WaitFrame = s_Frame;
-				co.m_ResumeAt = 0;
-				co.m_WaitFor = null;
-				if (yielded is WaitForSeconds)
-					co.m_ResumeAt = Time.s_Time + ((WaitForSeconds)yielded).m_Seconds;
-				else if (yielded is Coroutine)
-					co.m_WaitFor = (Coroutine)yielded;
-				break;
+				moved = co.m_Routine.MoveNext();
 			}
+			catch (Exception e)
+			{
+				Debug.LogException(e);
+				co.m_Done = true;
+				return;
+			}
+			if (co.m_Done) return;
+			if (!moved)
+			{
+				co.m_Done = true;
+				return;
+			}
+			co.m_WaitFrame = s_Frame;
+			co.m_ResumeAt = 0;
+			WaitForSeconds wait = co.m_Routine.Current as WaitForSeconds;
+			if (wait != null)
+				co.m_ResumeAt = Time.s_Time + wait.m_Seconds;
 		}
 	}
 }

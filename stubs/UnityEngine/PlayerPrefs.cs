@@ -48,7 +48,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static void Save()
+		static void Save()
 		{
 			var ints = new SortedDictionary<string, int>();
 			var floats = new SortedDictionary<string, float>();

@@ -10,7 +10,7 @@ namespace UnityEngine
 	{
 		readonly string m_Text;
 
-		public TextAsset(string text)
+		internal TextAsset(string text)
 		{
 			m_Text = text;
 		}

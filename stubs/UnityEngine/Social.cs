@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine (UnityEngine.Social, the game services API): there is no game
-// service here, so the local user is never signed in, sign-in and reports call back with false,
+// service here, so the local user is never signed in, reports call back with false,
 // and the leaderboard and achievement screens show nothing.
 using System;
 using UnityEngine.SocialPlatforms;
@@ -9,7 +9,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		bool authenticated { get; }
-		void Authenticate(Action<bool> callback);
 	}
 }
 
@@ -22,11 +21,6 @@ namespace UnityEngine
 			public bool authenticated
 			{
 				get { return false; }
-			}
-
-			public void Authenticate(Action<bool> callback)
-			{
-				if (callback != null) callback(false);
 			}
 		}
 

@@ -59,11 +59,6 @@ namespace UnityEngine
 			return m_Children[index];
 		}
 
-		public void SetParent(Transform parent)
-		{
-			SetParent(parent, true);
-		}
-
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
 			if (parent == m_Parent) return;
@@ -83,25 +78,6 @@ namespace UnityEngine
 			bool now = go.IsLive;
 			if (was && !now) PlayerLoop.Deactivate(go);
 			else if (!was && now) PlayerLoop.Activate(go);
-		}
-
-		// "a/b/c": a child named a, its child b, ...
-		public Transform Find(string path)
-		{
-			Transform t = this;
-			foreach (string part in path.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform child in t.m_Children)
-					if (child.name == part && !child.m_Destroyed)
-					{
-						next = child;
-						break;
-					}
-				if (next == null) return null;
-				t = next;
-			}
-			return t;
 		}
 	}
 }

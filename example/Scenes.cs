@@ -79,11 +79,14 @@ public static class Scenes
 			Inspector.Child(manager.ActionEffect.AllySpriteRoot.transform, "ally_" + i).AddComponent<UISprite>();
 		}
 
-		// the posts of the appoint popup, found by name (OnSelectPosition)
+		// the posts of the appoint popup, found by name (OnSelectPosition); as in a toggle group, the
+		// first post starts checked and tells the popup (else Appoint would send no post: a dismissal)
 		Component_UI_CommandPopup popup = manager.CmdPopup;
 		foreach (string post in new string[] { "toggle_chongmu", "toggle_haksub", "toggle_sundo", "toggle_bongsa" })
 		{
-			Inspector.Child(popup.RootPositionToggle.transform, post).AddComponent<UIToggle>();
+			GameObject toggle = Inspector.Child(popup.RootPositionToggle.transform, post);
+			toggle.AddComponent<UIToggle>().value = post == "toggle_chongmu";
+			popup.OnSelectPosition(toggle);
 		}
 		popup.SliderGold.onChange.Add(new EventDelegate(popup.SetCurrentGold));
 		return Activate(root);

@@ -210,8 +210,12 @@ public class BattleTests
 		NewRun();
 		LayoutManager_UI_Battle battle = Play();
 		battle.Week = 47;
-		battle.MyMap.School.Leader.Power = 100;
-		battle.MyMap.School.Leader.Wisdom = 100;
+		// guards enough that no school takes the player's this turn
+		TableData_Option guard = TableManager.GetGameData("security_guard") as TableData_Option;
+		for (int i = 0; i < 20; i++)
+		{
+			battle.MyMap.School.OptionList.Add(guard);
+		}
 		int gold = battle.MyMap.Gold;
 		int students = battle.MyMap.CurStudentNum;
 		List<string> ai = new List<string>();
@@ -311,10 +315,16 @@ public class BattleTests
 		NewRun();
 		LayoutManager_UI_Battle battle = Play();
 		string player = battle.MyMap.SchoolName;
-		Func<bool> asked = () => Active("Battle/SelectedMapStateUI/AllyWnd");
-		for (int turn = 0; turn < 4 && !asked(); turn++)
+		// the strongest school is the one the AI schools want beside them
+		TableData_Option gym = TableManager.GetGameData("boxing_gym") as TableData_Option;
+		for (int i = 0; i < 20; i++)
 		{
-			Do("click Battle/CmdMenu/BtnNextTurn OnClick_Next");
+			battle.MyMap.School.OptionList.Add(gym);
+		}
+		Func<bool> asked = () => Active("Battle/SelectedMapStateUI/AllyWnd");
+		for (int turn = 0; turn < 11 && !asked(); turn++)
+		{
+			Do(Active("Battle/CommonPopup") ? "click Battle/CommonPopup/OkRoot OnClick_Btn1" : "click Battle/CmdMenu/BtnNextTurn OnClick_Next");
 			RunTurn(battle);
 		}
 		Component_Map asker = battle.CurMap;

@@ -179,10 +179,10 @@ public class AI
                 {
                     if (mapItem.LinkedMapList.Contains(item))
                     {
-                        int attackPoint = GameCalculator.GetAtkPoint(map, mapItem);
+                        int attackPoint = GameCalculator.GetAtkPoint(map, item);
                         float atkCB = attackPoint == 0 ? 1f : 1f / attackPoint;
 
-                        int defencePoint = GameCalculator.GetDefPoint(map, mapItem);
+                        int defencePoint = GameCalculator.GetDefPoint(map, item);
                         float defCB = defencePoint * atkCB;
 
                         if (defCB < value && minDefence > defencePoint)
@@ -813,7 +813,7 @@ public class AI
                 {
                     if (mapItem.LinkedMapList.Contains(item))
                     {
-                        int atkPoint = GameCalculator.GetAttackPointForAlly (mapItem, manager.MapList);
+                        int atkPoint = GameCalculator.GetAttackPointForAlly (item, manager.MapList);
                         float cb = atkPoint * atkCB;
 
                         if (cb > value && highAtkPoint < atkPoint)

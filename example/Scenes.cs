@@ -12,41 +12,24 @@ public static class Scenes
 {
 	public static void RegisterAll()
 	{
-		SceneManager.Register("LogoScene", () => BuildLogo());
-		SceneManager.Register("LobbyScene", () => BuildLobby());
-		SceneManager.Register("LoadingScene", () => BuildLoading());
+		SceneManager.Register("LogoScene", () => Build<LayoutManager_UI_Logo>("Logo"));
+		SceneManager.Register("LobbyScene", () => Build<LayoutManager_UI_Lobby>("Lobby"));
+		SceneManager.Register("LoadingScene", () => Build<LayoutManager_UI_Loading>("Loading"));
 		SceneManager.Register("CreateScene", () => BuildCreate());
 		SceneManager.Register("BattleScene", () => BuildBattle());
 		SceneManager.Register("EndingScene", () => BuildEnding());
-		SceneManager.Register("CreditScene", () => BuildCredit());
+		SceneManager.Register("CreditScene", () => Build<LayoutManager_UI_Credit>("Credit"));
 	}
 
-	public static GameObject BuildLogo()
+	// a scene that needs nothing beyond its layout manager's fields
+	public static GameObject Build<T>(string name) where T : MonoBehaviour
 	{
-		GameObject root = NewRoot("Logo");
-		Inspector.Fill(root.AddComponent<LayoutManager_UI_Logo>());
-		return Activate(root);
-	}
-
-	public static GameObject BuildLobby()
-	{
-		GameObject root = NewRoot("Lobby");
-		Inspector.Fill(root.AddComponent<LayoutManager_UI_Lobby>());
-		return Activate(root);
-	}
-
-	public static GameObject BuildLoading()
-	{
-		GameObject root = NewRoot("Loading");
-		Inspector.Fill(root.AddComponent<LayoutManager_UI_Loading>());
-		return Activate(root);
+		return Activate(NewScene<T>(name).gameObject);
 	}
 
 	public static GameObject BuildCreate()
 	{
-		GameObject root = NewRoot("Create");
-		LayoutManager_UI_Create manager = root.AddComponent<LayoutManager_UI_Create>();
-		Inspector.Fill(manager);
+		LayoutManager_UI_Create manager = NewScene<LayoutManager_UI_Create>("Create");
 
 		// only the custom school's mark is touched: CurSchool switches its collider
 		manager.SchoolMarkSprite.gameObject.AddComponent<BoxCollider>();
@@ -64,14 +47,12 @@ public static class Scenes
 		student.PowerSlider.onChange.Add(new EventDelegate(student.OnChangePower));
 		student.WisdomSlider.onChange.Add(new EventDelegate(student.OnChangeWisdom));
 		student.CharmSlider.onChange.Add(new EventDelegate(student.OnChangeCharm));
-		return Activate(root);
+		return Activate(manager.gameObject);
 	}
 
 	public static GameObject BuildBattle()
 	{
-		GameObject root = NewRoot("Battle");
-		LayoutManager_UI_Battle manager = root.AddComponent<LayoutManager_UI_Battle>();
-		Inspector.Fill(manager);
+		LayoutManager_UI_Battle manager = NewScene<LayoutManager_UI_Battle>("Battle");
 
 		// the figures that stand on the districts in a battle (Component_Effect.ShowAlly)
 		for (int i = 0; i < 8; i++)
@@ -89,14 +70,12 @@ public static class Scenes
 			popup.OnSelectPosition(toggle);
 		}
 		popup.SliderGold.onChange.Add(new EventDelegate(popup.SetCurrentGold));
-		return Activate(root);
+		return Activate(manager.gameObject);
 	}
 
 	public static GameObject BuildEnding()
 	{
-		GameObject root = NewRoot("Ending");
-		LayoutManager_UI_Ending manager = root.AddComponent<LayoutManager_UI_Ending>();
-		Inspector.Fill(manager);
+		LayoutManager_UI_Ending manager = NewScene<LayoutManager_UI_Ending>("Ending");
 
 		// the win and lose animations with the typewriter on their message
 		manager.WinRoot.AddComponent<Animation>();
@@ -110,21 +89,17 @@ public static class Scenes
 		lose.MsgLabel.gameObject.AddComponent<TypewriterEffect>();
 
 		manager.ButtonRoot.gameObject.AddComponent<Animation>();
-		return Activate(root);
+		return Activate(manager.gameObject);
 	}
 
-	public static GameObject BuildCredit()
-	{
-		GameObject root = NewRoot("Credit");
-		Inspector.Fill(root.AddComponent<LayoutManager_UI_Credit>());
-		return Activate(root);
-	}
-
-	static GameObject NewRoot(string name)
+	// the scene's root, inactive, with its layout manager filled as the inspector would
+	static T NewScene<T>(string name) where T : MonoBehaviour
 	{
 		GameObject root = new GameObject(name);
 		root.SetActive(false);
-		return root;
+		T manager = root.AddComponent<T>();
+		Inspector.Fill(manager);
+		return manager;
 	}
 
 	static GameObject Activate(GameObject root)

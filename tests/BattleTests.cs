@@ -281,6 +281,24 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void JoiningWithAFullCouncilSaysItIsFull()
+	{
+		NewRun();
+		LayoutManager_UI_Battle battle = Play();
+		Data_Force school = battle.MyMap.School;
+		while (school.CurMemberNum < school.MaxMemberNum)
+		{
+			school.MemberList.Add(new Data_Member(TableManager.GetAllStudentData()[school.CurMemberNum]));
+		}
+		int members = school.CurMemberNum;
+
+		Do("click Battle/CmdMenu/BtnFind OnClick_Find");
+		Do("click Battle/CmdPopup/RootStudentList/GridStudent/0/btnGroup2/BtnJoin OnClick_Join");
+		Assert.Equal("The council is full.", Text("Battle/CommonPopup/MsgLabel"));
+		Assert.Equal(members, school.CurMemberNum);
+	}
+
+	[Fact]
 	public void CollectingWorksOnlyFromTheSchoolsBranches()
 	{
 		NewRun();

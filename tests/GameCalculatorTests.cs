@@ -71,7 +71,7 @@ public class GameCalculatorTests
 	}
 
 	[Fact]
-	public void StudentJoinsOnlyOnItsConditionAndUnderTheMemberCap()
+	public void StudentJoinsOnItsConditionWhateverTheMemberCap()
 	{
 		Data_Force school = School(20001);
 		TableData_Member cond = TableManager.GetAllStudentData().Find(x => x.JoinCondList.Count > 0 && x.JoinCondList[0].Type == TableEnum.JoinCondType.Wisdom);
@@ -86,12 +86,12 @@ public class GameCalculatorTests
 		school.OptionList.Add(TableManager.GetOptionList().Find(x => x.Category == TableEnum.OptionCategory.Structure));
 		Assert.True(GameCalculator.CanAddMember(new Data_Member(building), school));
 
+		// the cap is the callers' own check: a full council still meets the conditions
 		while (school.CurMemberNum < GameCalculator.GetMemCapacity(school))
 		{
-			Assert.True(GameCalculator.CanAddMember(student, school));
 			school.MemberList.Add(new Data_Member(cond));
 		}
-		Assert.False(GameCalculator.CanAddMember(student, school));
+		Assert.True(GameCalculator.CanAddMember(student, school));
 	}
 
 	[Fact]

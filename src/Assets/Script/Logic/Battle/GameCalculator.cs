@@ -194,14 +194,10 @@ public static class GameCalculator
     }
 
     /// <summary>
-    /// 가입 가능 여부 - 모집인원과 가입조건(학생회장의 능력치, 시설 수)
+    /// 가입 가능 여부 - 가입조건(학생회장의 능력치, 시설 수). 모집인원은 호출하는 쪽에서 확인
     /// </summary>
     public static bool CanAddMember(Data_Member student, Data_Force school)
     {
-        if (school.CurMemberNum >= GetMemCapacity(school))
-        {
-            return false;
-        }
         foreach (TableData_Member.JoinCond cond in student.JoinCondList)
         {
             if (cond.Type == TableEnum.JoinCondType.None)

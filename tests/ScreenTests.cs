@@ -139,7 +139,7 @@ public class ScreenTests
 		NewRun();
 		Load("LobbyScene");
 		string[] labels = { "NewGameLabel", "OptionLabel", "RankLabel", "AchiveLabel", "CommunityLabel", "CreditLabel", "ReviewLabel", "LikeLabel", "ExitLabel" };
-		Assert.Equal(new[] { "New Game", "Options", "Ranking", "Achievements", "Community", "Credits", "Review", "Like", "Exit" },
+		Assert.Equal(new[] { "Start", "Options", "Ranking", "Achievements", "Community", "Credits", "Review", "Like", "Exit" },
 			Array.ConvertAll(labels, x => Text("Lobby/" + x)));
 
 		Do("click Lobby OnClick_Option");
@@ -275,6 +275,7 @@ public class ScreenTests
 		Assert.False(PlayerPrefs.HasKey("SaveSlot_2"));
 		Assert.Equal("The saved game was deleted.", Text("Loading/CommonPopup/MsgLabel"));
 		Assert.Equal("Empty Slot", Text(slot + "/ForceLabel"));
+		Assert.Equal("Start", Text(slot + "/StartBtn/StartBtnLabel"));
 		Assert.False(Shown(slot + "/DeleteBtn"));
 
 		Do("click Loading/CommonPopup OnClick_Popup", "click Loading OnClick_Exit");
@@ -295,19 +296,6 @@ public class ScreenTests
 		Assert.Equal("CreditScene", Scene);
 		Do("wait 20");
 		Assert.Equal("LobbyScene", Scene);
-	}
-
-	[Fact]
-	public void CreditsWithoutTheirTextGoStraightBack()
-	{
-		// there is no Japanese credit text
-		WithEnvironment("SYSTEM_LANGUAGE", "Japanese", () =>
-		{
-			NewRun();
-			Load("CreditScene");
-			PlayerLoop.Step();
-			Assert.Equal("LobbyScene", Scene);
-		});
 	}
 
 	[Fact]

@@ -6,7 +6,7 @@ using Pelsavan.Table;
 using UnityEngine;
 using Xunit;
 
-// The data tables (issue 3): every table loads from the copied Resources, and a saved game loads back.
+// The data tables (issue 3): every table loads from the copied Resources, in each language (issue 11), and a saved game loads back.
 public class TableTests
 {
 	[Fact]
@@ -32,6 +32,27 @@ public class TableTests
 			}
 		}
 		Assert.Equal("Gangnam-gu", TableManager.GetString("STR_GU_GANGNAM"));
+
+		// every string and the credits read in each of the phone's languages
+		TextAsset strings = Resources.Load(TablePath.GetPath(TablePath.StringTable.Table_STR_String)) as TextAsset;
+		IList names = (Json.Deserialize(strings.text) as IDictionary)["Table_STR_String"] as IList;
+		string[,] languages = { { "Korean", "ko" }, { "Japanese", "ja" }, { "English", "en" } };
+		try
+		{
+			for (int i = 0; i < languages.GetLength(0); i++)
+			{
+				Environment.SetEnvironmentVariable("SYSTEM_LANGUAGE", languages[i, 0]);
+				foreach (IDictionary row in names)
+				{
+					Assert.False(string.IsNullOrEmpty(TableManager.GetString((string)row["NAME"])), languages[i, 0] + " " + row["NAME"]);
+				}
+				Assert.NotNull(Resources.Load("Text/credit_" + languages[i, 1]) as TextAsset);
+			}
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("SYSTEM_LANGUAGE", null);
+		}
 		Assert.Equal("ver_1", TableManager.GetConfigBalance().Name);
 		Assert.Equal("ver_1", TableManager.GetConfigAi().Name);
 		Assert.True(TableManager.GetConfigAi().ValueList.Count >= 3);

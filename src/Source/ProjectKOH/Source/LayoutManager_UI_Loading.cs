@@ -111,7 +111,7 @@ public class LayoutManager_UI_Loading : MonoBehaviour
 		ClickButtonEvent btn = null;
 		PopupCommon.Show(NoticeType.NONE, title, msg, btnStr, btn);
 
-		this.selectedSlot.UpdateInfo(false);
+		this.selectedSlot.UpdateInfo(true);
 	}
 
 	private IEnumerator PlaySound(bool isEmpty)

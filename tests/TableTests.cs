@@ -32,6 +32,9 @@ public class TableTests
 			}
 		}
 		Assert.Equal("Gangnam-gu", TableManager.GetString("STR_GU_GANGNAM"));
+		Assert.Equal("ver_1", TableManager.GetConfigBalance().Name);
+		Assert.Equal("ver_1", TableManager.GetConfigAi().Name);
+		Assert.True(TableManager.GetConfigAi().ValueList.Count >= 3);
 
 		// every string and the credits read in each of the phone's languages
 		TextAsset strings = Resources.Load(TablePath.GetPath(TablePath.StringTable.Table_STR_String)) as TextAsset;
@@ -53,9 +56,6 @@ public class TableTests
 		{
 			Environment.SetEnvironmentVariable("SYSTEM_LANGUAGE", null);
 		}
-		Assert.Equal("ver_1", TableManager.GetConfigBalance().Name);
-		Assert.Equal("ver_1", TableManager.GetConfigAi().Name);
-		Assert.True(TableManager.GetConfigAi().ValueList.Count >= 3);
 	}
 
 	[Fact]

@@ -420,7 +420,7 @@ public class Component_UI_CommandPopup : MonoBehaviour {
 	}
 	
 	public void OnDismiss(Data_Member data) {
-		if (callback != null && type == CommandType.APPOINT) {
+		if (callback != null && (type == CommandType.APPOINT || type == CommandType.DISMISS)) {
 			ArrayList list = new ArrayList ();
 			list.Add (data);
 			list.Add (PositionType.None);

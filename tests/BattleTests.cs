@@ -373,6 +373,10 @@ public class BattleTests
 				map.School.ParentSchoolId = battle.PlayerSchoolId;
 			}
 		}
+		// the player's school sees each of them as its branch, and each sees the school as its main
+		Component_Map branch = battle.MapList.Find(m => m != battle.MyMap && m.School.ParentSchoolId == battle.PlayerSchoolId);
+		Assert.Equal(FriendlyType.MyChild, battle.MyMap.GetFriendly(branch));
+		Assert.Equal(FriendlyType.Sub, branch.GetFriendly(battle.MyMap));
 		battle.Week = 30;
 		Do("click Battle/MapRoot/Level(Clone)/jongno OnClick");
 		string target = battle.MapList.Find(m => m.Gu.Id == TableManager.GetGameData("jongno").Id).SchoolName;

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using MiniJSON;
 using Pelsavan.Table;
 using UnityEngine;
@@ -76,6 +78,7 @@ public class TableTests
 		Assert.Equal(7, loaded.Week);
 		Assert.Equal(play.DicGu.Keys.OrderBy(x => x), loaded.DicGu.Keys.OrderBy(x => x));
 		Assert.Equal(play.DicGu[10002].SchoolId, loaded.DicGu[10002].SchoolId);
+		Assert.Same(loaded.DicSchool[loaded.DicGu[10002].SchoolId], loaded.DicGu[10002].SchoolData);
 		Assert.Equal(play.DicSchool.Keys.OrderBy(x => x), loaded.DicSchool.Keys.OrderBy(x => x));
 		Assert.Equal(play.DicStudent.Values.Select(m => m.Name).OrderBy(x => x), loaded.DicStudent.Values.Select(m => m.Name).OrderBy(x => x));
 
@@ -84,5 +87,26 @@ public class TableTests
 		Assert.Equal(play.DicSchool[table.Id].Gold, school.Gold);
 		Assert.Equal(play.DicSchool[table.Id].MemberList.Select(m => m.Id), school.MemberList.Select(m => m.Id));
 		Assert.Equal(play.DicSchool[table.Id].Leader.Id, school.Leader.Id);
+	}
+
+	[Fact]
+	public void ATableThatFailsToLoadLeavesTheTablesUnloaded()
+	{
+		FieldInfo instance = typeof(TableManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+		string file = Path.Combine(AppContext.BaseDirectory, "Resources", TablePath.GetPath(TablePath.ConfigTable.Table_Setting_AI) + ".json");
+		instance.SetValue(null, null);
+		File.Move(file, file + ".gone");
+		try
+		{
+			Assert.False(TableManager.Load(1));
+			// the next scene asks again and is told again
+			Assert.False(TableManager.Load(1));
+		}
+		finally
+		{
+			File.Move(file + ".gone", file);
+		}
+		Assert.True(TableManager.Load(1));
+		Assert.Equal("ver_1", TableManager.GetConfigAi().Name);
 	}
 }

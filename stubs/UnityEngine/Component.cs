@@ -98,6 +98,11 @@ namespace UnityEngine
 			if (routine != null)
 				PlayerLoop.StopCoroutines(this, null, routine);
 		}
+
+		public void StopAllCoroutines()
+		{
+			PlayerLoop.StopCoroutines(this, null, null);
+		}
 	}
 
 	// what StartCoroutine returns, to stop it by

@@ -128,6 +128,9 @@ public class Data_Play {
 			}
 
 		}
+		//구 학교 포인터 리프래시
+		foreach (KeyValuePair<int, Data_Region> pair in DicGu)
+			pair.Value.SchoolData = GetSchoolData(pair.Value.SchoolId);
 	}
 
 	void LoadInfo(IDictionary dict) {

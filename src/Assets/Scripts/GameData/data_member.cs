@@ -207,6 +207,7 @@ public class Data_Member
 		Dictionary<string, object> result = new Dictionary<string, object>();
 		result.Add("ID", Id);
 		result.Add("NAME", Name);
+		result.Add("SCHOOL", SchoolName);
 		result.Add("POSITION", (int)Position);
 		
 		result.Add("POWER", power);

@@ -520,7 +520,8 @@ public class LayoutManager_UI_Create : MonoBehaviour
 
     void SaveAndStart()
     {
-        CurSchool.Data.Name = SchoolNameField.value;
+        if (CurSchool != null && CurSchool.Data != null)
+            CurSchool.Data.Name = SchoolNameField.value;
 
         if (IsValidPlayData() == false)
         {//설정된 값들에 문제가 있습니다!!
@@ -815,7 +816,7 @@ public class LayoutManager_UI_Create : MonoBehaviour
             CurStudent.Data.Type    = type;
 
             CurStudent.UpdateInfo();
-            LeaderLabel.text        = name;
+            LeaderLabel.text        = string.Format("{0} : {1}", TableManager.GetString("UI_POS_1"), name);
             UpdataSchoolInfo();
         }
     }

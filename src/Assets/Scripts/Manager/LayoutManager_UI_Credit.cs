@@ -13,6 +13,7 @@ public class LayoutManager_UI_Credit : MonoBehaviour
     private Transform pos;
     private float end;
     private bool isLock = false;
+    private Coroutine scroll;
 
     void Awake()
     {
@@ -44,7 +45,7 @@ public class LayoutManager_UI_Credit : MonoBehaviour
 
         end = (SubtitleLabel.height * 0.5f) + 500f;
         pos.localPosition = Vector3.down * end;
-        StartCoroutine(ScrollCredit());
+        scroll = StartCoroutine(ScrollCredit());
     }
 
     IEnumerator ScrollCredit()
@@ -66,7 +67,7 @@ public class LayoutManager_UI_Credit : MonoBehaviour
 
         isLock = true;
         GameProcess.PlaySound(SOUND_EFFECT.CLICK, string.Empty);
-        StopCoroutine(ScrollCredit());
+        StopCoroutine(scroll);
 
         SceneManager.LoadScene("LobbyScene");
     }

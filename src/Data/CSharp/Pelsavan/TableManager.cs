@@ -73,6 +73,7 @@ namespace Pelsavan.Table {
 			foreach (TablePath.DataTable key in Enum.GetValues(typeof(TablePath.DataTable))) {
 				if(instance.LoadData(key) == false) {
 		    		Debug.LogError("[TableManager] 테이블 데이터 로딩 실패. 오류 테이블: " + key.ToString());
+					instance = null;
 					return false;
 	    		}
 			}
@@ -80,6 +81,7 @@ namespace Pelsavan.Table {
 			foreach (TablePath.StringTable key in Enum.GetValues(typeof(TablePath.StringTable))) {
 				if(instance.LoadString(key) == false) {
 		    		Debug.LogError("[TableManager] 테이블 데이터 로딩 실패. 오류 테이블: " + key.ToString());
+					instance = null;
 					return false;
 	    		}
 			}
@@ -87,6 +89,7 @@ namespace Pelsavan.Table {
 			foreach (TablePath.ConfigTable key in Enum.GetValues(typeof(TablePath.ConfigTable))) {
 				if(instance.LoadConfig(key) == false) {
 		    		Debug.LogError("[TableManager] 테이블 데이터 로딩 실패. 오류 테이블: " + key.ToString());
+					instance = null;
 					return false;
 	    		}
 			}

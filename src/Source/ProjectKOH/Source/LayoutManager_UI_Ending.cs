@@ -48,7 +48,7 @@ public class LayoutManager_UI_Ending : MonoBehaviour
 		if (PrefPopup == null)
 		{
 			Debug.LogError("공용 팝업 프리팹이 없습니다.");
-			OnClick_Exit();
+			OnExit();
 			return;
 		}
 
@@ -66,7 +66,7 @@ public class LayoutManager_UI_Ending : MonoBehaviour
 		else
 		{
 			Debug.LogError("공용 팝업 프리팹이 없습니다.");
-			OnClick_Exit();
+			OnExit();
 			return;
 		}
 

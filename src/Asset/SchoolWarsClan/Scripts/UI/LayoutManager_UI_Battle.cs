@@ -580,12 +580,13 @@ public class LayoutManager_UI_Battle : MonoBehaviour
         // 사운드 실행
         GameProcess.PlaySound(SOUND_EFFECT.BGM, "bgm_02");
         yield return new WaitForSeconds(0.5f);
-        StartCoroutine(ShowTip());
+        tipRoutine = StartCoroutine(ShowTip());
         isInit = true;
         GameStart();
     }
 
     bool isInit;
+    Coroutine tipRoutine;
 
     private IEnumerator ShowLoading()
     {
@@ -1035,7 +1036,7 @@ public class LayoutManager_UI_Battle : MonoBehaviour
         Component_Map target;
         if (selectedMap == null)
         {
-            target = selectedMap;
+            target = CurMap;
         }
         else if (selectedMap.SchoolId == selectedMap.School.ParentSchoolId)
         {
@@ -1108,6 +1109,7 @@ public class LayoutManager_UI_Battle : MonoBehaviour
                 {
                     case FriendlyType.Friend:
                     case FriendlyType.Sub:
+                    case FriendlyType.MyChild:
                     case FriendlyType.Self:
                         MapList[i].ShowBattleMark("flag_06");
                         break;
@@ -1123,7 +1125,7 @@ public class LayoutManager_UI_Battle : MonoBehaviour
             {
                 FriendlyType typeA = MapList[i].GetFriendly(CurMap);
                 FriendlyType typeB = MapList[i].GetFriendly(_selectMap);
-                if (typeA == FriendlyType.Sub)
+                if (typeA == FriendlyType.Sub || typeA == FriendlyType.MyChild)
                 {
                     MapList[i].ShowBattleMark("flag_06");
                 }
@@ -1308,7 +1310,7 @@ public class LayoutManager_UI_Battle : MonoBehaviour
     {
         ExitPopup.SetActive(false);
         GameProcess.PlaySound(SOUND_EFFECT.CLICK, string.Empty);
-        StopCoroutine(ShowTip());
+        StopCoroutine(tipRoutine);
         StartCoroutine(WaitExit());
     }
     private IEnumerator WaitExit()
@@ -2549,7 +2551,7 @@ public class LayoutManager_UI_Battle : MonoBehaviour
             {
                 if (CurMap.GetOutMember(member))
                 {
-                    CurMap.UseMana(GameEnum.CommandType.APPOINT);
+                    CurMap.UseMana(GameEnum.CommandType.DISMISS);
 
                     TableData_Member member_data = TableManager.GetGameData(member.Id) as TableData_Member;
                     if (member_data != null)

@@ -99,7 +99,7 @@ public class Component_UI_Item_Student : MonoBehaviour
 
         SexSprite.spriteName = Data.Sex == TableEnum.SexType.Female ? "icon_sex_02" : "icon_sex_01";
  
-        CGradeSprite.spriteName = "icon_grade_0" + tData.CGrade;
+        CGradeSprite.spriteName = "icon_grade_0" + Data.CGrade;
         
         switch (Data.Type)
         {

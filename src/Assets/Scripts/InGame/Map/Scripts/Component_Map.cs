@@ -229,6 +229,7 @@ public class Component_Map : MonoBehaviour
     public void OnSelected()
     {
         isSelect = true;
+        StopAllCoroutines();
         StartCoroutine(coSelected());
     }
 
@@ -717,6 +718,12 @@ public class Component_Map : MonoBehaviour
         //내가 모구일 경우
         if (SchoolId == School.ParentSchoolId)
         {
+            //대상이 내 분교일 경우
+            if (target.School.ParentSchoolId == SchoolId)
+            {
+                return FriendlyType.MyChild;
+            }
+
             //동맹일 경우
             if (School.AllianceIdList.Contains(target.SchoolId))
             {

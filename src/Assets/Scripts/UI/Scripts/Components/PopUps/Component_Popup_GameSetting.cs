@@ -173,6 +173,10 @@ public class Component_Popup_GameSetting : MonoBehaviour
             {
                 VibrationValueLabel.text = TableManager.GetString("STR_UI_VIBRATION_ON");
             }
+            else
+            {
+                VibrationValueLabel.text = TableManager.GetString("STR_UI_VIBRATION_OFF");
+            }
         }
         else
         {
@@ -183,7 +187,7 @@ public class Component_Popup_GameSetting : MonoBehaviour
             AnimSlider.value = 0.4f;
             AnimValue.text = string.Format("x{0:0.0}", 1f / AnimSlider.value);
             Vibration.value = true;
-            VibrationValueLabel.text = TableManager.GetString("STR_UI_VIBRATION_OFF");
+            VibrationValueLabel.text = TableManager.GetString("STR_UI_VIBRATION_ON");
         }
 
         CheetManager cheatManager = GameProcess.GetCheatManager();

@@ -99,6 +99,8 @@ public class Component_UI_SelectedMapState : MonoBehaviour {
 		
 		if(!gameObject.activeSelf) {
 			gameObject.SetActive(true);
+			if(!MsgLabel.text.Equals(string.Empty))
+				StartCoroutine(DeleteMsg(gsManager.DisplayTimeRate * DEFAULT_DISPLAY_TIME));
 		}
 	}
 	

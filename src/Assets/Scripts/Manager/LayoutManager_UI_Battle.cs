@@ -590,9 +590,7 @@ public class LayoutManager_UI_Battle : MonoBehaviour
 
     private IEnumerator ShowLoading()
     {
-        SystemLanguage tempLanguage = Application.systemLanguage;
-
-        switch (tempLanguage)
+        switch (Application.systemLanguage)
         {
             case SystemLanguage.Korean:
                 if (LabelLoadingTitle != null)
@@ -1047,8 +1045,6 @@ public class LayoutManager_UI_Battle : MonoBehaviour
             target = MapList.Find(x => x.SchoolId == selectedMap.School.ParentSchoolId);
         }
 
-        string tName = target == null ? "Null" : target.SchoolName;
-
         foreach (Component_Map map in MapList)
         {
             if (map == CurMap)
@@ -1094,9 +1090,9 @@ public class LayoutManager_UI_Battle : MonoBehaviour
     private void ShowBattleMark()
     {
         Component_Map target = (selectedMap == null) ? CurMap : selectedMap;
-        Component_Map _selectMap = MapList.Find(x => x.SchoolId == target.School.ParentSchoolId);
+        Component_Map targetOwnerMap = MapList.Find(x => x.SchoolId == target.School.ParentSchoolId);
 
-        FriendlyType varianceType = _selectMap.GetFriendly(CurMap);
+        FriendlyType targetOwnerFriendly = targetOwnerMap.GetFriendly(CurMap);
         for (int i = 0; i < MapList.Count; i++)
         {
             if (MapList[i] == CurMap)
@@ -1105,7 +1101,7 @@ public class LayoutManager_UI_Battle : MonoBehaviour
             }
             else if (MapList[i] == target)
             {
-                switch (varianceType)
+                switch (targetOwnerFriendly)
                 {
                     case FriendlyType.Friend:
                     case FriendlyType.Sub:
@@ -1124,12 +1120,12 @@ public class LayoutManager_UI_Battle : MonoBehaviour
             else if (target.LinkedMapList.Contains(MapList[i]))
             {
                 FriendlyType typeA = MapList[i].GetFriendly(CurMap);
-                FriendlyType typeB = MapList[i].GetFriendly(_selectMap);
+                FriendlyType typeB = MapList[i].GetFriendly(targetOwnerMap);
                 if (typeA == FriendlyType.Sub || typeA == FriendlyType.MyChild)
                 {
                     MapList[i].ShowBattleMark("flag_06");
                 }
-                else if (varianceType == FriendlyType.Friend && typeB == FriendlyType.Sub)
+                else if (targetOwnerFriendly == FriendlyType.Friend && typeB == FriendlyType.Sub)
                 {
                     MapList[i].ShowBattleMark("flag_06");
                 }
@@ -1141,7 +1137,7 @@ public class LayoutManager_UI_Battle : MonoBehaviour
                 {
                     MapList[i].ShowBattleMark("flag_06");
                 }
-                else if (varianceType == FriendlyType.Enemy)
+                else if (targetOwnerFriendly == FriendlyType.Enemy)
                 {
                     if (typeB == FriendlyType.Sub)
                     {
@@ -1470,10 +1466,10 @@ public class LayoutManager_UI_Battle : MonoBehaviour
     /// 임관 해제 연출
     /// </summary>
     /// <param name="from"></param>
-    /// <param name="a"></param>
-    public void ShowGetOutResult(Component_Map from, Data_Member a)
+    /// <param name="member"></param>
+    public void ShowGetOutResult(Component_Map from, Data_Member member)
     {
-        TableData_Member member_data = TableManager.GetGameData(a.Id) as TableData_Member;
+        TableData_Member member_data = TableManager.GetGameData(member.Id) as TableData_Member;
         if (member_data != null)
         {
             TableData_Region dataRegion = TableManager.GetGameData(member_data.SpawnRegion) as TableData_Region;
@@ -1483,22 +1479,22 @@ public class LayoutManager_UI_Battle : MonoBehaviour
                     delegate (Component_Map x) {
                         return x.Gu.Id == dataRegion.Id;
                     });
-                ActionEffect.Show(GameEnum.CommandType.DISMISS, from, to, a.Sex == TableEnum.SexType.Male, IsSkipMode, () =>
+                ActionEffect.Show(GameEnum.CommandType.DISMISS, from, to, member.Sex == TableEnum.SexType.Male, IsSkipMode, () =>
                 {
 
                     if (from == to)
                     {
                         MSG_DISMISS = TableManager.GetString("STR_MSG_DISMISS");
-                        string msg = string.Format(MSG_DISMISS, a.Name);
+                        string msg = string.Format(MSG_DISMISS, member.Name);
                         SelectedMapStateUI.SetMsg(msg);
                         PlayerStateUI.Show(MyMap);
                     }
                     else
                     {
-                        ActionEffect.Show(GameEnum.CommandType.DISMISS, to, to, a.Sex == TableEnum.SexType.Male, IsSkipMode, () =>
+                        ActionEffect.Show(GameEnum.CommandType.DISMISS, to, to, member.Sex == TableEnum.SexType.Male, IsSkipMode, () =>
                         {
                             MSG_DISMISS = TableManager.GetString("STR_MSG_DISMISS");
-                            string msg = string.Format(MSG_DISMISS, a.Name);
+                            string msg = string.Format(MSG_DISMISS, member.Name);
                             SelectedMapStateUI.SetMsg(msg);
                             PlayerStateUI.Show(MyMap);
                         });
@@ -1507,10 +1503,10 @@ public class LayoutManager_UI_Battle : MonoBehaviour
             }
             else
             {
-                ActionEffect.Show(GameEnum.CommandType.DISMISS, from, from, a.Sex == TableEnum.SexType.Male, IsSkipMode, () =>
+                ActionEffect.Show(GameEnum.CommandType.DISMISS, from, from, member.Sex == TableEnum.SexType.Male, IsSkipMode, () =>
                 {
                     MSG_DISMISS = TableManager.GetString("STR_MSG_DISMISS");
-                    string msg = string.Format(MSG_DISMISS, a.Name);
+                    string msg = string.Format(MSG_DISMISS, member.Name);
                     SelectedMapStateUI.SetMsg(msg);
                     PlayerStateUI.Show(MyMap);
                 });
@@ -1518,10 +1514,10 @@ public class LayoutManager_UI_Battle : MonoBehaviour
         }
         else
         {
-            ActionEffect.Show(GameEnum.CommandType.DISMISS, from, from, a.Sex == TableEnum.SexType.Male, IsSkipMode, () =>
+            ActionEffect.Show(GameEnum.CommandType.DISMISS, from, from, member.Sex == TableEnum.SexType.Male, IsSkipMode, () =>
             {
                 MSG_DISMISS = TableManager.GetString("STR_MSG_DISMISS");
-                string msg = string.Format(MSG_DISMISS, a.Name);
+                string msg = string.Format(MSG_DISMISS, member.Name);
                 SelectedMapStateUI.SetMsg(msg);
                 PlayerStateUI.Show(MyMap);
             });
@@ -1532,14 +1528,14 @@ public class LayoutManager_UI_Battle : MonoBehaviour
     /// 인사 연출
     /// </summary>
     /// <param name="from"></param>
-    /// <param name="a"></param>
-    public void ShowAppointResult(Component_Map from, Data_Member a)
+    /// <param name="member"></param>
+    public void ShowAppointResult(Component_Map from, Data_Member member)
     {
-        ActionEffect.Show(GameEnum.CommandType.APPOINT, from, from, a.Sex == TableEnum.SexType.Male, IsSkipMode, () =>
+        ActionEffect.Show(GameEnum.CommandType.APPOINT, from, from, member.Sex == TableEnum.SexType.Male, IsSkipMode, () =>
         {
-            string posStr = TableManager.GetString("UI_POS_" + (int)a.Position);
+            string posStr = TableManager.GetString("UI_POS_" + (int)member.Position);
             MSG_APPOINT = TableManager.GetString("STR_MSG_APPOINT");
-            string msg = string.Format(MSG_APPOINT, a.Name, posStr);
+            string msg = string.Format(MSG_APPOINT, member.Name, posStr);
             SelectedMapStateUI.SetMsg(msg);
             PlayerStateUI.Show(MyMap);
         });
@@ -1662,14 +1658,14 @@ public class LayoutManager_UI_Battle : MonoBehaviour
     /// <summary>
     /// 지원금 거두기 결과 표시 연출
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="collector"></param>
     /// <param name="from"></param>
-    public void ShowCollectTexResult(Component_Map a, Component_Map from, int gold)
+    public void ShowCollectTexResult(Component_Map collector, Component_Map from, int gold)
     {
         ActionEffect.Show(GameEnum.CommandType.COLLECTE, CurMap, from, true, IsSkipMode, () =>
         {
             MSG_COLLECT_SUCCESS = TableManager.GetString("STR_MSG_COLLECT");
-            string msg = string.Format(MSG_COLLECT_SUCCESS, a.SchoolName, from.SchoolName, gold);
+            string msg = string.Format(MSG_COLLECT_SUCCESS, collector.SchoolName, from.SchoolName, gold);
             SelectedMapStateUI.SetMsg(msg);
             PlayerStateUI.Show(MyMap);
         });
@@ -1678,14 +1674,14 @@ public class LayoutManager_UI_Battle : MonoBehaviour
     /// <summary>
     /// 지원금 보내기 결과 표시 연출
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="from"></param>
     /// <param name="to"></param>
-    public void ShowGiveGoldResult(Component_Map a, Component_Map to, int gold)
+    public void ShowGiveGoldResult(Component_Map from, Component_Map to, int gold)
     {
         ActionEffect.Show(GameEnum.CommandType.SUPPORT, CurMap, to, true, IsSkipMode, () =>
         {
             MSG_SUPPORT_SUCCESS = TableManager.GetString("STR_MSG_SUPPORT");
-            string msg = string.Format(MSG_SUPPORT_SUCCESS, a.SchoolName, to.SchoolName, gold);
+            string msg = string.Format(MSG_SUPPORT_SUCCESS, from.SchoolName, to.SchoolName, gold);
             SelectedMapStateUI.SetMsg(msg);
             PlayerStateUI.Show(MyMap);
         });
@@ -1694,27 +1690,27 @@ public class LayoutManager_UI_Battle : MonoBehaviour
     /// <summary>
     /// 시위 결과 표시 연출
     /// </summary>
-    /// <param name="a"></param>
+    /// <param name="protester"></param>
     /// <param name="from"></param>
     /// <param name="isSuccess"></param>
-    public void ShowProtestResult(Component_Map a, Component_Map from, bool isSuccess)
+    public void ShowProtestResult(Component_Map protester, Component_Map from, bool isSuccess)
     {
         if (isSuccess)
         {
-            ActionEffect.Show(GameEnum.CommandType.PROTEST_SUCCESS, a, a, a.School.Leader.Sex == TableEnum.SexType.Male, IsSkipMode, () =>
+            ActionEffect.Show(GameEnum.CommandType.PROTEST_SUCCESS, protester, protester, protester.School.Leader.Sex == TableEnum.SexType.Male, IsSkipMode, () =>
             {
                 MSG_PROTEST_SUCCESS = TableManager.GetString("STR_MSG_PROTEST_SUCCESS");
-                string msg = string.Format(MSG_PROTEST_SUCCESS, a.SchoolName, from.SchoolName);
+                string msg = string.Format(MSG_PROTEST_SUCCESS, protester.SchoolName, from.SchoolName);
                 SelectedMapStateUI.SetMsg(msg);
                 PlayerStateUI.Show(MyMap);
             });
         }
         else
         {
-            ActionEffect.Show(GameEnum.CommandType.PROTEST_FAIL, a, a, a.School.Leader.Sex == TableEnum.SexType.Male, IsSkipMode, () =>
+            ActionEffect.Show(GameEnum.CommandType.PROTEST_FAIL, protester, protester, protester.School.Leader.Sex == TableEnum.SexType.Male, IsSkipMode, () =>
             {
                 MSG_PROTEST_FAIL = TableManager.GetString("STR_MSG_PROTEST_FAIL");
-                string msg = string.Format(MSG_PROTEST_FAIL, a.SchoolName, from.SchoolName);
+                string msg = string.Format(MSG_PROTEST_FAIL, protester.SchoolName, from.SchoolName);
                 SelectedMapStateUI.SetMsg(msg);
                 PlayerStateUI.Show(MyMap);
             });

@@ -219,7 +219,7 @@ public class AI
         return targetMap;
     }
 
-    public Component_Map TestBreak (float v1, float v2)
+    public Component_Map TestBreak (float breakRate, float attackRate)
     {
         if (map.School.AllianceIdList == null || map.School.AllianceIdList.Count == 0)
         {
@@ -252,7 +252,7 @@ public class AI
             int defencePoint = GameCalculator.GetDefPoint(map, item);
             float defCB = defencePoint * atkCB;
 
-            if (defCB < v2)
+            if (defCB < attackRate)
             {
                 return null;
             }
@@ -261,8 +261,7 @@ public class AI
         List<Component_Map> allyMapList = new List<Component_Map>();
         foreach (int id in map.School.AllianceIdList)
         {
-            int tempId = id;
-            Component_Map allyMap = manager.MapList.Find(x => x.SchoolId == tempId);
+            Component_Map allyMap = manager.MapList.Find(x => x.SchoolId == id);
             if(allyMap != null)
             {
                 allyMapList.Add(allyMap);
@@ -273,12 +272,12 @@ public class AI
 
         foreach (Component_Map item in allyMapList)
         {
-            int value1 = map.DefencePoint;
-            int value2 = item.DefencePoint;
+            int myDefence = map.DefencePoint;
+            int allyDefence = item.DefencePoint;
 
-            float rate = (value1 + value2) > 0 ? (value1 + 0f) / (value1 + value2) : 0;
+            float rate = (myDefence + allyDefence) > 0 ? (myDefence + 0f) / (myDefence + allyDefence) : 0;
 
-            if (rate > v1)
+            if (rate > breakRate)
             {
                 breakableMapList.Add(item);
             }
@@ -295,13 +294,13 @@ public class AI
 
         if (notNeigh != null && notNeigh.Count > 0)
         {
-            int num = UnityEngine.Random.Range(0, notNeigh.Count);
-            targetMap = notNeigh[num];
+            int index = UnityEngine.Random.Range(0, notNeigh.Count);
+            targetMap = notNeigh[index];
         }
         else
         {
-            int num = UnityEngine.Random.Range(0, breakableMapList.Count);
-            targetMap = breakableMapList[num];
+            int index = UnityEngine.Random.Range(0, breakableMapList.Count);
+            targetMap = breakableMapList[index];
         }
 
         return targetMap;
@@ -849,11 +848,11 @@ public class AI
         return targetMap;
     }
 
-    protected Component_Map TestCollect (int gold, int limit, out int tex)
+    protected Component_Map TestCollect (int maxGold, int limit, out int tex)
     {
         tex = 0;
 
-        if (map.School.Gold > gold)
+        if (map.School.Gold > maxGold)
         {
             return null;
         }
@@ -889,11 +888,11 @@ public class AI
         return targetMap;
     }
 
-    protected Component_Map TestSupport (int _gold, int limit, out int gold)
+    protected Component_Map TestSupport (int minGold, int limit, out int gold)
     {
         gold = 0;
 
-        if (map.School.Gold < _gold)
+        if (map.School.Gold < minGold)
         {
             return null;
         }
@@ -1018,9 +1017,9 @@ public class AI
     {
         Component_Map targetMap = null;
 
-        int v = UnityEngine.Random.Range(value, 100);
+        int randomThreshold = UnityEngine.Random.Range(value, 100);
 
-        if (map.School.Protest > value && map.School.Protest > v)
+        if (map.School.Protest > value && map.School.Protest > randomThreshold)
         {
             targetMap = manager.MapList.Find(x => x.SchoolId == map.School.ParentSchoolId);
         }
@@ -1302,9 +1301,9 @@ public class AI
 
             if (targetMap != null)
             {
-                int _gold = map.Support (targetMap, gold);
+                int givenGold = map.Support (targetMap, gold);
                 map.UseMana (GameEnum.CommandType.SUPPORT);
-                manager.ShowGiveGoldResult (map, targetMap, _gold);
+                manager.ShowGiveGoldResult (map, targetMap, givenGold);
                 return true;
             }
         }

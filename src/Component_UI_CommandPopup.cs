@@ -11,7 +11,7 @@ public class Component_UI_CommandPopup : MonoBehaviour {
 	private const int MaxHrItemNum = 100;
 
     private CommandEvent callback;
-    private System.Action callback2;
+    private System.Action noCallback;
 
 	public GameObject RootOkButton;
 	public GameObject RootYesNoButton;
@@ -143,12 +143,12 @@ public class Component_UI_CommandPopup : MonoBehaviour {
 		Hide();
 	}
 
-    public void Show(CommandType _type, string title, string msg, CommandEvent _callback, System.Action _callback2 = null)
+    public void Show(CommandType _type, string title, string msg, CommandEvent _callback, System.Action _noCallback = null)
 	{
 		type = _type;
 
 		callback = _callback;
-        callback2 = _callback2;
+        noCallback = _noCallback;
 
 		MSG_COMFORM_ADD_OPTION = TableManager.GetString("STR_MSG_COMFORM_ADD_OPTION");
 
@@ -527,9 +527,9 @@ public class Component_UI_CommandPopup : MonoBehaviour {
 		GameProcess.PlaySound (SOUND_EFFECT.CLICK, string.Empty);
 
 		Hide();
-        if (callback2 != null)
+        if (noCallback != null)
         {
-            callback2();
+            noCallback();
         }
 	}
 	

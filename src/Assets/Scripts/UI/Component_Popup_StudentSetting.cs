@@ -88,7 +88,7 @@ public class Component_Popup_StudentSetting : MonoBehaviour
 
         SexIcon.spriteName = "icon_sex_0" + sex;
         TypeIcon.spriteName = "icon_type_0" + type;
-        if ((int)manager.CurSchool.Data.Sex == 0)
+        if (manager.CurSchool.Data.Sex == TableEnum.SexType.Both)
         {
             SexBtn.SetState(UIButtonColor.State.Normal, true);
             SexBtn.enabled = true;
@@ -135,7 +135,7 @@ public class Component_Popup_StudentSetting : MonoBehaviour
         int value = power + wis + charm - cur;
         if (value < 0)
         {
-            PowerSlider.value = PowerSlider.value + (float)value * 0.01f;
+            PowerSlider.value = PowerSlider.value + value * 0.01f;
         }
         PowerValueLabel.SetCurrentValue();
     }
@@ -146,7 +146,7 @@ public class Component_Popup_StudentSetting : MonoBehaviour
         int value = power + wis + charm - cur;
         if (value < 0)
         {
-            WisdomSlider.value = WisdomSlider.value + (float)value * 0.01f;
+            WisdomSlider.value = WisdomSlider.value + value * 0.01f;
         }
         WisValueLabel.SetCurrentValue();
     }
@@ -157,7 +157,7 @@ public class Component_Popup_StudentSetting : MonoBehaviour
         int value = power + wis + charm - cur;
         if (value < 0)
         {
-            CharmSlider.value = CharmSlider.value + (float)value * 0.01f;
+            CharmSlider.value = CharmSlider.value + value * 0.01f;
         }
         CharmValueLabel.SetCurrentValue();
     }

@@ -131,19 +131,19 @@ public class Component_UI_Item_HR : MonoBehaviour
 		TableData_Member tData = TableManager.GetGameData (data.Id) as TableData_Member;
 		if (tData != null) {
             string desc = TableManager.GetString(tData.Desc);
-            string tmpString = string.Empty;
+            string joinCondText = string.Empty;
             if (tData.JoinCondList != null && tData.JoinCondList.Count > 0)
             {
                 for (int i = 0; i < tData.JoinCondList.Count; i++)
                 {
                     if (tData.JoinCondList[i].Type == TableEnum.JoinCondType.None) break;
 
-                    if (string.IsNullOrEmpty(tmpString))
+                    if (string.IsNullOrEmpty(joinCondText))
                     {
                         if(!string.IsNullOrEmpty(desc))
-                            tmpString += "\n";
+                            joinCondText += "\n";
                     }
-                    else tmpString += ",";
+                    else joinCondText += ",";
 
                     switch (tData.JoinCondList[i].Type)
                     {
@@ -151,15 +151,15 @@ public class Component_UI_Item_HR : MonoBehaviour
                         case TableEnum.JoinCondType.Wisdom:
                         case TableEnum.JoinCondType.Charm:
                         case TableEnum.JoinCondType.Cafeteria:
-							tmpString += TableManager.GetString("UI_JOIN_COND_" + (int)tData.JoinCondList[i].Type);
-                            tmpString += " " + tData.JoinCondList[i].Value;
+							joinCondText += TableManager.GetString("UI_JOIN_COND_" + (int)tData.JoinCondList[i].Type);
+                            joinCondText += " " + tData.JoinCondList[i].Value;
                             break;
                         default:
-							tmpString += TableManager.GetString("UI_JOIN_COND_" + (int)tData.JoinCondList[i].Type);
+							joinCondText += TableManager.GetString("UI_JOIN_COND_" + (int)tData.JoinCondList[i].Type);
                             break;
                     }
                 }
-                desc += tmpString;
+                desc += joinCondText;
             }
             DescLabel.text = desc;
         }

@@ -47,24 +47,16 @@ public class Component_UI_Item_Mission : MonoBehaviour
 			return;
 		}
 
-		bool isFinished = false;
-		bool isGainded = false;
-		int progress = 0;
-
-		isFinished = isReceived;
-		isGainded= isCompleted;
-		progress = count;
-			
 		NameLabel.text = TableManager.GetString (data.Str);
 
 		DescLabel.text = string.Format(TableManager.GetString(data.Desc),data.R1, data.R2, data.R3, data.R4, data.R5);
 
-		if (isFinished) {
+		if (isReceived) {
 			ProgLabel.text = string.Format ("[000000]{0}[-]",TableManager.GetString("STR_UI_COMPLETE"));
             AddBtn.state = UIButtonColor.State.Disabled;
             AddBtn.enabled = false;
 			Icon.spriteName = string.Empty;
-		} else if (isGainded) {
+		} else if (isCompleted) {
 			ProgLabel.text = string.Format ("[000000]{0}[-]",TableManager.GetString("STR_UI_COMPLETE"));
             AddBtn.state = UIButtonColor.State.Normal;
             AddBtn.enabled = true;
@@ -161,7 +153,7 @@ public class Component_UI_Item_Mission : MonoBehaviour
                     if (string.Empty.Equals(name)) continue;
                     else
                     {
-                        GameEnum.PositionType pos = (GameEnum.PositionType)Enum.Parse(typeof(GameEnum.PositionType), Convert.ToString(name), true);
+                        GameEnum.PositionType pos = (GameEnum.PositionType)Enum.Parse(typeof(GameEnum.PositionType), name, true);
                         switch (pos)
                         {
                             case GameEnum.PositionType.Chongmu:

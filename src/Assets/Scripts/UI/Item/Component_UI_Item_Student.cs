@@ -57,30 +57,30 @@ public class Component_UI_Item_Student : MonoBehaviour
         {
             string desc = TableManager.GetString(tData.Desc);
             
-			string tmpString = string.Empty;
+			string joinCondText = string.Empty;
             if (tData.JoinCondList != null && tData.JoinCondList.Count > 0)
             {
                 for (int i = 0; i < tData.JoinCondList.Count; i++)
                 {
                     if (tData.JoinCondList[i].Type == TableEnum.JoinCondType.None) break;
 
-                    if (string.Empty.Equals(tmpString))
+                    if (string.Empty.Equals(joinCondText))
                     {
 						if(!string.Empty.Equals(desc))
-							tmpString += "\n";
+							joinCondText += "\n";
 						
-						tmpString += TableManager.GetString("STR_UI_JOIN_COND");
-						tmpString += ": ";
-						tmpString += TableManager.GetString("UI_JOIN_COND_" + (int)tData.JoinCondList[i].Type);
+						joinCondText += TableManager.GetString("STR_UI_JOIN_COND");
+						joinCondText += ": ";
+						joinCondText += TableManager.GetString("UI_JOIN_COND_" + (int)tData.JoinCondList[i].Type);
 					}
                     else
                     {
-						tmpString += ",";
-						tmpString += TableManager.GetString("UI_JOIN_COND_" + (int)tData.JoinCondList[i].Type);
+						joinCondText += ",";
+						joinCondText += TableManager.GetString("UI_JOIN_COND_" + (int)tData.JoinCondList[i].Type);
 					}
 				}
                 
-				desc += tmpString;
+				desc += joinCondText;
 			}
             
 			DescLabel.text = desc;

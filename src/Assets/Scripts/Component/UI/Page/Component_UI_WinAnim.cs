@@ -62,21 +62,20 @@ public class Component_UI_WinAnim : MonoBehaviour {
 	//Cha_01
 	IEnumerator coWalkCha_01(UISprite cha, string strFmt, string frontStr)
 	{
-		int num = 0;
-		float audioLength = GameProcess.GetEffectLength( SOUND_EFFECT.MOVE );
-		float delay = audioLength;
+		int frame = 0;
+		float delay = GameProcess.GetEffectLength( SOUND_EFFECT.MOVE );
 
 		yield return null;
 	
 		while(!IsStopWalk_Cha01)
 		{
-			num++;
+			frame++;
 			
 			//キャラ01のSE
 			GameProcess.PlaySound( SOUND_EFFECT.MOVE, string.Empty );
 			
 			//sprite変わる
-			cha.spriteName = string.Format(strFmt, num % 4);
+			cha.spriteName = string.Format(strFmt, frame % 4);
 			cha.MakePixelPerfect();
 			
 			yield return new WaitForSeconds(delay);
@@ -104,20 +103,19 @@ public class Component_UI_WinAnim : MonoBehaviour {
 	//Cha_02
 	IEnumerator coWalkCha_02(UISprite cha, string strFmt, string frontStr)
 	{
-		int num = 0;
-		float audioLength = GameProcess.GetEffectLength( SOUND_EFFECT.MOVE );
-		float delay = audioLength;
+		int frame = 0;
+		float delay = GameProcess.GetEffectLength( SOUND_EFFECT.MOVE );
 		yield return null;
 		
 		while(!IsStopWalk_Cha02)
 		{
-			num++;
+			frame++;
 			
 			//キャラ02のSE
 			GameProcess.PlaySound( SOUND_EFFECT.MOVE, string.Empty );
 			
 			//sprite変わる
-			cha.spriteName = string.Format(strFmt, num % 4);
+			cha.spriteName = string.Format(strFmt, frame % 4);
 			cha.MakePixelPerfect();
 			
 			yield return new WaitForSeconds(delay);
@@ -145,20 +143,19 @@ public class Component_UI_WinAnim : MonoBehaviour {
 	//Cha_03
 	IEnumerator coWalkCha_03(UISprite cha, string strFmt, string frontStr)
 	{
-		int num = 0;
-		float audioLength = GameProcess.GetEffectLength( SOUND_EFFECT.MOVE );
-		float delay = audioLength;
+		int frame = 0;
+		float delay = GameProcess.GetEffectLength( SOUND_EFFECT.MOVE );
 		yield return null;
 	
 		while(!IsStopWalk_Cha03)
 		{
-			num++;
+			frame++;
 			
 			//キャラ03のSE
 			GameProcess.PlaySound( SOUND_EFFECT.MOVE, string.Empty );
 			
 			//sprite変わる
-			cha.spriteName = string.Format(strFmt, num % 4);
+			cha.spriteName = string.Format(strFmt, frame % 4);
 			cha.MakePixelPerfect();
 			
 			yield return new WaitForSeconds(delay);
@@ -171,10 +168,10 @@ public class Component_UI_WinAnim : MonoBehaviour {
 	//今から実行
 	public void WalkCha_04()
 	{
-		string strFmtLeft = "cha_02_right_0{0}";
+		string strFmtRight = "cha_02_right_0{0}";
 		string frontStr = "cha_02_front";
 	
-		StartCoroutine(coWalkCha_04(SpriteCha04, strFmtLeft, frontStr));
+		StartCoroutine(coWalkCha_04(SpriteCha04, strFmtRight, frontStr));
 	}//WalkCha_04
 	
 	//やめる
@@ -186,21 +183,20 @@ public class Component_UI_WinAnim : MonoBehaviour {
 	//Cha_04
 	IEnumerator coWalkCha_04(UISprite cha, string strFmt, string frontStr)
 	{
-		int num = 0;
-		float audioLength = GameProcess.GetEffectLength( SOUND_EFFECT.MOVE );
-		float delay = audioLength;
+		int frame = 0;
+		float delay = GameProcess.GetEffectLength( SOUND_EFFECT.MOVE );
 
 		yield return null;
 
 		while(!IsStopWalk_Cha04)
 		{
-			num++;
+			frame++;
 			
 			//キャラ04のSE
 			GameProcess.PlaySound( SOUND_EFFECT.MOVE, string.Empty );
 			
 			//sprite変わる
-			cha.spriteName = string.Format(strFmt, num % 4);
+			cha.spriteName = string.Format(strFmt, frame % 4);
 			cha.MakePixelPerfect();
 			
 			yield return new WaitForSeconds(delay);
@@ -214,17 +210,17 @@ public class Component_UI_WinAnim : MonoBehaviour {
 	public void WalkBack()
 	{
 		//Cha_01
-		string cha1DicStr = isMan ? "cha_01_back_0{0}" : "cha_06_back_0{0}";
+		string cha1BackFmt = isMan ? "cha_01_back_0{0}" : "cha_06_back_0{0}";
 		//Cha_02
-		string cha2DicStr = isMan ? "cha_06_back_0{0}" : "cha_01_back_0{0}";
+		string cha2BackFmt = isMan ? "cha_06_back_0{0}" : "cha_01_back_0{0}";
 		
 		//Cha_03
-		string cha3DicStr = "cha_08_back_0{0}";
+		string cha3BackFmt = "cha_08_back_0{0}";
 
 		//Cha_04
-		string cha4DicStr = "cha_02_back_0{0}";
+		string cha4BackFmt = "cha_02_back_0{0}";
 
-		StartCoroutine(coWalkBack(cha1DicStr, cha2DicStr, cha3DicStr, cha4DicStr));
+		StartCoroutine(coWalkBack(cha1BackFmt, cha2BackFmt, cha3BackFmt, cha4BackFmt));
 
 	}//WalkBack
 	
@@ -236,23 +232,22 @@ public class Component_UI_WinAnim : MonoBehaviour {
 	//back
 	IEnumerator coWalkBack(string	strFmt1, string strFmt2, string strFmt3, string strFmt4)
 	{
-		int num = 0;
-		float audioLength = GameProcess.GetEffectLength( SOUND_EFFECT.MOVE );
-		float delay = audioLength;
+		int frame = 0;
+		float delay = GameProcess.GetEffectLength( SOUND_EFFECT.MOVE );
 		yield return null;
 
 		while(!IsStopBack)
 		{
-			num++;
+			frame++;
 			
 			//SE
 			GameProcess.PlaySound( SOUND_EFFECT.MOVE, string.Empty );
 			
 			//sprite変わる
-			SpriteCha01.spriteName = string.Format(strFmt1, num % 4);
-			SpriteCha02.spriteName = string.Format(strFmt2, num % 4);
-			SpriteCha03.spriteName = string.Format(strFmt3, num % 4);
-			SpriteCha04.spriteName = string.Format(strFmt4, num % 4);
+			SpriteCha01.spriteName = string.Format(strFmt1, frame % 4);
+			SpriteCha02.spriteName = string.Format(strFmt2, frame % 4);
+			SpriteCha03.spriteName = string.Format(strFmt3, frame % 4);
+			SpriteCha04.spriteName = string.Format(strFmt4, frame % 4);
 			SpriteCha01.MakePixelPerfect();
 			SpriteCha02.MakePixelPerfect();
 			SpriteCha03.MakePixelPerfect();

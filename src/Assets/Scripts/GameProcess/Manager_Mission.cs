@@ -54,18 +54,18 @@ public class Manager_Mission {
 			}
 		}
 
-		bool isReceived = false;
 		bool isCompleted = false;
+		bool isReceived = false;
 		foreach( TableData_Mission mission in MissionList ) {
-			isReceived = false;
 			isCompleted = false;
+			isReceived = false;
 			if( map.School.RewardMissionList.Contains( mission ) ) {
-				isReceived = true;
+				isCompleted = true;
 			}
 			if( map.School.CompletedMissionList.Contains( mission ) ) {
-				isCompleted = isReceived = true;
+				isReceived = isCompleted = true;
 			}
-			missionInfoDic.Add( mission.Id, new Info( isReceived, isCompleted ) );
+			missionInfoDic.Add( mission.Id, new Info( isCompleted, isReceived ) );
 		}
 	}
 	
@@ -367,7 +367,7 @@ public class Manager_Mission {
 			if( string.IsNullOrEmpty( type ) ) {
 				continue;
 			}
-			GameEnum.PositionType pos = ( GameEnum.PositionType )System.Enum.Parse( typeof( GameEnum.PositionType ), System.Convert.ToString( type ), true );
+			GameEnum.PositionType pos = ( GameEnum.PositionType )System.Enum.Parse( typeof( GameEnum.PositionType ), type, true );
 			switch( pos ) {
 			case GameEnum.PositionType.Chongmu:
 				if( _map.School.Chongmu != null ) {

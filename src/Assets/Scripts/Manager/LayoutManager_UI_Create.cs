@@ -661,7 +661,7 @@ public class LayoutManager_UI_Create : MonoBehaviour
     public void OnClick_SexSelect_Left()
     {//신분을 좌측으로 돌립니다
         int index = (int)curSchool.Data.Sex;
-        if(index == 0)
+        if(index == (int)TableEnum.SexType.Both)
         {//bothside
             index = 3;
         }
@@ -683,7 +683,7 @@ public class LayoutManager_UI_Create : MonoBehaviour
         SexLabel.text = TableManager.GetString("STR_UI_SCHOOL_SEX_0" + (int)curSchool.Data.Sex);
         SexIcon.spriteName = "icon_sex_0" + (int)curSchool.Data.Sex;
 
-        if ((int)curSchool.Data.Sex != 0)
+        if (curSchool.Data.Sex != TableEnum.SexType.Both)
         {//양성반이 아닐 때 신분 변경을 학급회장(학교 대표)에게 적용시킨다.
             CurStudent.Data.Sex = curSchool.Data.Sex;
             CurStudent.UpdateInfo();

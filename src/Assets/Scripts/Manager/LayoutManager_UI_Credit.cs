@@ -10,7 +10,7 @@ public class LayoutManager_UI_Credit : MonoBehaviour
     public UILabel SubtitleLabel;
     public int speed;
 
-    private Transform pos;
+    private Transform subtitleTrans;
     private float end;
     private bool isLock = false;
     private Coroutine scroll;
@@ -40,20 +40,20 @@ public class LayoutManager_UI_Credit : MonoBehaviour
 
         GameProcess.PlaySound(SOUND_EFFECT.BGM, "bgm_03");
 
-        pos = SubtitleLabel.transform;
+        subtitleTrans = SubtitleLabel.transform;
         SubtitleLabel.text = text.text;
 
         end = (SubtitleLabel.height * 0.5f) + 500f;
-        pos.localPosition = Vector3.down * end;
+        subtitleTrans.localPosition = Vector3.down * end;
         scroll = StartCoroutine(ScrollCredit());
     }
 
     IEnumerator ScrollCredit()
     {
-        while(pos.localPosition.y < end)
+        while(subtitleTrans.localPosition.y < end)
         {
             yield return null;
-            pos.localPosition += Vector3.up * Time.deltaTime * speed;
+            subtitleTrans.localPosition += Vector3.up * Time.deltaTime * speed;
         }
         OnClick();
     }

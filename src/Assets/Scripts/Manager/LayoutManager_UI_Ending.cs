@@ -71,7 +71,7 @@ public class LayoutManager_UI_Ending : MonoBehaviour
 		}
 
 		buttonAnim = ButtonRoot.GetComponent<Animation>();
-		ButtonRoot.localPosition = new Vector4(1500, 0, 0);
+		ButtonRoot.localPosition = new Vector3(1500, 0, 0);
 
 		CommunityLabel.text = TableManager.GetString("UI_LOBBY_BUTTON_5");
 		ExitLabel.text = TableManager.GetString("STR_UI_EXIT");

@@ -77,7 +77,7 @@ public class LayoutManager_UI_Loading : MonoBehaviour
 		this.isLock = true;
 
 		PlayerPrefs.SetInt("SaveSlot", slot.Id);
-		StartCoroutine(PlaySound(slot.IsEmpty));
+		StartCoroutine(WaitAndLoad(slot.IsEmpty));
 	}
 
 	private void OnDelete(Component_UI_Item_SaveSlot slot)
@@ -93,8 +93,7 @@ public class LayoutManager_UI_Loading : MonoBehaviour
 			string msg = TableManager.GetString("STR_MSG_DELETE");
 			string btnStr1 = TableManager.GetString("STR_BUTTON_YES");
 			string btnStr2 = TableManager.GetString("STR_BUTTON_NO");
-			ClickButtonEvent btn1 = new ClickButtonEvent(DeleteData);
-			PopupCommon.Show(NoticeType.YES_NO, title, msg, btnStr1, btn1, btnStr2);
+			PopupCommon.Show(NoticeType.YES_NO, title, msg, btnStr1, DeleteData, btnStr2);
 		}
 		
 		this.isLock = false;
@@ -108,13 +107,12 @@ public class LayoutManager_UI_Loading : MonoBehaviour
 		string title = TableManager.GetString("STR_TITLE_NOTICE");
 		string msg = TableManager.GetString("STR_MSG_DELETED");
 		string btnStr = TableManager.GetString("UI_COMMON_BUTTON_2");
-		ClickButtonEvent btn = null;
-		PopupCommon.Show(NoticeType.NONE, title, msg, btnStr, btn);
+		PopupCommon.Show(NoticeType.NONE, title, msg, btnStr, null);
 
 		this.selectedSlot.UpdateInfo(true);
 	}
 
-	private IEnumerator PlaySound(bool isEmpty)
+	private IEnumerator WaitAndLoad(bool isEmpty)
 	{
 		yield return new WaitForSeconds(0.3f);
 

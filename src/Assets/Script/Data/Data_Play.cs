@@ -213,7 +213,7 @@ public class Data_Play {
 			if (data == null)
 				return null;
 		
-			DicGu.Add(data.Id, new Data_Region((TableData)data, this));
+			DicGu.Add(data.Id, new Data_Region(data, this));
 		}
 
 		return DicGu[id];
@@ -236,7 +236,7 @@ public class Data_Play {
 			TableData_Member data = TableManager.GetGameData(id) as TableData_Member;
 			if (data == null)
 				return null; 
-			DicStudent.Add(data.Id, new Data_Member((TableData)data, this));
+			DicStudent.Add(data.Id, new Data_Member(data, this));
 		}
 		return DicStudent[id];
 	}

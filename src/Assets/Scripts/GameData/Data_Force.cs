@@ -892,30 +892,30 @@ public class Data_Force
     /// </summary>
 	public List<Data_Member> UpgradeStudent()
     {
-        List<Data_Member> chekcList = new List<Data_Member>();
+        List<Data_Member> checkedList = new List<Data_Member>();
         List<Data_Member> overList = new List<Data_Member>();
 
         foreach (Data_Member member in MemberList)
         {
-            if (chekcList.Contains(member))
+            if (checkedList.Contains(member))
                 continue;
 
-            chekcList.Add(member);
+            checkedList.Add(member);
             member.AddGrade();
         }
 
         foreach (Data_Member member in NotMemberList)
         {
-            if (chekcList.Contains(member))
+            if (checkedList.Contains(member))
                 continue;
 
-            chekcList.Add(member);
+            checkedList.Add(member);
             member.AddGrade();
 
         }
 
         // 4학년부터는 다 강제 하차.
-        foreach (Data_Member member in chekcList)
+        foreach (Data_Member member in checkedList)
         {
             if (member.Grade > 3 && member.Position != GameEnum.PositionType.Leader)
             {

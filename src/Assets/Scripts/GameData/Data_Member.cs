@@ -117,25 +117,25 @@ public class Data_Member
 			Type = TableEnum.MemberType.Power;
 		}
 
-		TableData_Member Data = TableManager.GetGameData( Id ) as TableData_Member;
+		TableData_Member tableMember = TableManager.GetGameData( Id ) as TableData_Member;
 
-		if(Data != null)
+		if(tableMember != null)
 		{
-			Propensity = Data.Propensity;
+			Propensity = tableMember.Propensity;
 
-			Grade = Data.Grade + _playData.Week / 48 - (Data.SpawnWeek - 1) / 48;
+			Grade = tableMember.Grade + _playData.Week / 48 - (tableMember.SpawnWeek - 1) / 48;
 
 			if(Grade < 1)
 			{
-				Debug.LogError( string.Format("[Error] 학년 설정 오류: {0} / 현재 {1}주 / 스폰 {2}주", Name, _playData.Week + 1, Data.SpawnWeek) );
+				Debug.LogError( string.Format("[Error] 학년 설정 오류: {0} / 현재 {1}주 / 스폰 {2}주", Name, _playData.Week + 1, tableMember.SpawnWeek) );
 				Grade = 1 ;
 			}
 			
-			CGrade = Data.CGrade;
-			DespawnWeek = Data.DespawnWeek;
-			SpawnRegion = Data.SpawnRegion;
+			CGrade = tableMember.CGrade;
+			DespawnWeek = tableMember.DespawnWeek;
+			SpawnRegion = tableMember.SpawnRegion;
 			
-			JoinCondList = new List<TableData_Member.JoinCond>(Data.JoinCondList);
+			JoinCondList = new List<TableData_Member.JoinCond>(tableMember.JoinCondList);
 		}
 		else
 		{

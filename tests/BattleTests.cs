@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// New game, battle, turns, commands, alliance requests, the end, review prompts (issue 7: jobs 7-12, 14),
+// New game, battle, turns, commands, alliance requests, the end, review prompts,
 // each played through the example's scenes with the clicks a player sends.
 public class BattleTests
 {

@@ -74,22 +74,22 @@ public class GameCalculatorTests
 	public void StudentJoinsOnItsConditionWhateverTheMemberCap()
 	{
 		Data_Force school = School(20001);
-		TableData_Member cond = TableManager.GetAllStudentData().Find(x => x.JoinCondList.Count > 0 && x.JoinCondList[0].Type == TableEnum.JoinCondType.Wisdom);
-		Data_Member student = new Data_Member(cond);
-		school.Leader.Wisdom = cond.JoinCondList[0].Value - 1;
+		TableData_Member wisdomStudent = TableManager.GetAllStudentData().Find(x => x.JoinCondList.Count > 0 && x.JoinCondList[0].Type == TableEnum.JoinCondType.Wisdom);
+		Data_Member student = new Data_Member(wisdomStudent);
+		school.Leader.Wisdom = wisdomStudent.JoinCondList[0].Value - 1;
 		Assert.False(GameCalculator.CanAddMember(student, school));
-		school.Leader.Wisdom = cond.JoinCondList[0].Value;
+		school.Leader.Wisdom = wisdomStudent.JoinCondList[0].Value;
 		Assert.True(GameCalculator.CanAddMember(student, school));
 
-		TableData_Member building = TableManager.GetAllStudentData().Find(x => x.JoinCondList.Count > 0 && x.JoinCondList[0].Type == TableEnum.JoinCondType.Cafeteria);
-		Assert.False(GameCalculator.CanAddMember(new Data_Member(building), school));
+		TableData_Member cafeteriaStudent = TableManager.GetAllStudentData().Find(x => x.JoinCondList.Count > 0 && x.JoinCondList[0].Type == TableEnum.JoinCondType.Cafeteria);
+		Assert.False(GameCalculator.CanAddMember(new Data_Member(cafeteriaStudent), school));
 		school.OptionList.Add(TableManager.GetOptionList().Find(x => x.Category == TableEnum.OptionCategory.Structure));
-		Assert.True(GameCalculator.CanAddMember(new Data_Member(building), school));
+		Assert.True(GameCalculator.CanAddMember(new Data_Member(cafeteriaStudent), school));
 
 		// the cap is the callers' own check: a full council still meets the conditions
 		while (school.CurMemberNum < GameCalculator.GetMemCapacity(school))
 		{
-			school.MemberList.Add(new Data_Member(cond));
+			school.MemberList.Add(new Data_Member(wisdomStudent));
 		}
 		Assert.True(GameCalculator.CanAddMember(student, school));
 	}

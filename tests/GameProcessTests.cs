@@ -4,7 +4,7 @@ using Pelsavan.Table;
 using UnityEngine;
 using Xunit;
 
-// GameProcess and what it hands out (issue 5): the settings, the cheat codes, the common popup.
+// GameProcess and what it hands out: the settings, the cheat codes, the common popup.
 public class GameProcessTests
 {
 	// a first run: nothing saved yet

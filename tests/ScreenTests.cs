@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The screens (issue 7): each built as the program builds it and touched as a player touches it.
+// The screens: each built as the program builds it and touched as a player touches it.
 public class ScreenTests
 {
 	// a first run: nothing saved yet

@@ -8,7 +8,7 @@ using Pelsavan.Table;
 using UnityEngine;
 using Xunit;
 
-// The data tables (issue 3): every table loads from the copied Resources, in each language (issue 11), and a saved game loads back.
+// The data tables: every table loads from the copied Resources, in each language, and a saved game loads back.
 public class TableTests
 {
 	[Fact]
@@ -65,13 +65,13 @@ public class TableTests
 	{
 		TableManager.Load(1);
 		// a new game as the creation screen makes it, and a district the battle adds from the tables
-		TableData_Force table = TableManager.GetGameData("gangnam_high") as TableData_Force;
+		TableData_Force schoolRow = TableManager.GetGameData("gangnam_high") as TableData_Force;
 		Data_Region gu = new Data_Region(TableManager.GetGameData(10001));
-		gu.SchoolId = table.Id;
-		Data_Play play = new Data_Play(5, gu, new Data_Force(table));
+		gu.SchoolId = schoolRow.Id;
+		Data_Play play = new Data_Play(5, gu, new Data_Force(schoolRow));
 		play.GetGuData(10002);
 		play.Week = 7;
-		play.DicSchool[table.Id].Gold += 123;
+		play.DicSchool[schoolRow.Id].Gold += 123;
 		play.Save(5);
 
 		Data_Play loaded = new Data_Play(5, 10001);
@@ -82,11 +82,11 @@ public class TableTests
 		Assert.Equal(play.DicSchool.Keys.OrderBy(x => x), loaded.DicSchool.Keys.OrderBy(x => x));
 		Assert.Equal(play.DicStudent.Values.Select(m => m.Name).OrderBy(x => x), loaded.DicStudent.Values.Select(m => m.Name).OrderBy(x => x));
 
-		Data_Force school = loaded.DicSchool[table.Id];
+		Data_Force school = loaded.DicSchool[schoolRow.Id];
 		Assert.Equal("Gangnam High", school.Name);
-		Assert.Equal(play.DicSchool[table.Id].Gold, school.Gold);
-		Assert.Equal(play.DicSchool[table.Id].MemberList.Select(m => m.Id), school.MemberList.Select(m => m.Id));
-		Assert.Equal(play.DicSchool[table.Id].Leader.Id, school.Leader.Id);
+		Assert.Equal(play.DicSchool[schoolRow.Id].Gold, school.Gold);
+		Assert.Equal(play.DicSchool[schoolRow.Id].MemberList.Select(m => m.Id), school.MemberList.Select(m => m.Id));
+		Assert.Equal(play.DicSchool[schoolRow.Id].Leader.Id, school.Leader.Id);
 	}
 
 	[Fact]
